@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component; Start and Update have no effect.
+/// </summary>
+public class ScrollPool : MonoBehaviour {
+
+    void Start() {
+
+    }
+
+    void Update() {
+    
+    }
+}
