@@ -54,8 +54,8 @@ public class Door : MonoBehaviour
         if (hacking == 0)
             hacking = 4;
 
-        if (SettingMenu.Settings.instance != null)
-            sound.outputAudioMixerGroup = SettingMenu.Settings.instance.effectGroup;
+        if (Settings.instance != null)
+            sound.outputAudioMixerGroup = Settings.instance.effectGroup;
     }
 
     public void _Start(float _timeHacking)

@@ -381,7 +381,7 @@ public class GameControllInLevel : MonoBehaviour
             {
                 if (statistic)
                 {
-                    instance.cameraEnemy[i].controllConsole = false;
+                    ControlGame.instance.camEnemy[i].controllConsole = false;
                 }
             }
         }

@@ -216,13 +216,13 @@ public class Gatcha : MonoBehaviour, IRewardedVideoAdListener
         if (value == 0)
         {
             EncriptValue.AddInt("Crypto", 1000);
-            UIMenu.GetCrypto();
+            Shop.GetCrypto();
             UIMenu.instance.SetCrypto();
         }
         if (value == 1)
         {
             EncriptValue.AddInt("Gold", 10);
-            UIMenu.GetGold();
+            Shop.GetGold();
             UIMenu.instance.SetGold();
         }
         if (value == 2)
@@ -433,7 +433,7 @@ public class Gatcha : MonoBehaviour, IRewardedVideoAdListener
         // changes.
         if (EncriptValue.GetInt("Gold") < 5)
         {
-            UIMenu.OpenShop(UIMenu.ShopPanel.Gold);
+            Shop.OpenShop(Shop.ShopPanel.Gold);
             return;
         }
 
@@ -441,7 +441,7 @@ public class Gatcha : MonoBehaviour, IRewardedVideoAdListener
         PlayerSave.SetInt("ChipSlot", PlayerSave.GetInt("ChipSlot", false) + 5, false);
         UpdateChip();
         EncriptValue.MinusInt("Gold", 5);
-        UIMenu.GetGold();
+        Shop.GetGold();
         UIMenu.instance.SetGold();
         PlayerSave.Save();
         Analytics.CustomEvent("Gatcha: buy gold", new Dictionary<string, object>

@@ -449,7 +449,7 @@ public class ImprovementPlayer : MonoBehaviour
         bool openShop = false;
         if (EncriptValue.GetInt("Crypto") < _crypto)
         {
-            UIMenu.OpenShop(UIMenu.ShopPanel.Crypto);
+            global::Shop.OpenShop(global::Shop.ShopPanel.Crypto);
             openShop = true;
         }
         return openShop;
@@ -537,7 +537,7 @@ public class ImprovementPlayer : MonoBehaviour
         PlayerSave.SetInt("Card_" + value + "_" + level, PlayerSave.GetInt("Card_" + value + "_" + level, false) - 1, false);
         // Crypto is charged only after the shop check passed.
         EncriptValue.MinusInt("Crypto", price);
-        UIMenu.GetCrypto();
+        global::Shop.GetCrypto();
         UIMenu.instance.SetCrypto();
         Analytics.CustomEvent("Improvement type: " + value, new Dictionary<string, object>());
 

@@ -17,7 +17,7 @@ public class Settings : MonoBehaviour
     [SerializeField]
     private AudioMixerGroup soundGroup;
     [SerializeField]
-    private AudioMixerGroup effectGroup;
+    public AudioMixerGroup effectGroup;
     [SerializeField]
     private AudioMixerGroup musicGroup;
     [SerializeField]

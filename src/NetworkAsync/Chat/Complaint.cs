@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 using LitJson;
+using NetworkAsync.Chats;
 
 namespace NetworkAsync.Chat
 {

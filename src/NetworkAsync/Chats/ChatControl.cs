@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Dispatch;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Analytics;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Dispatch;
 using LitJson;
 
 namespace NetworkAsync.Chats {
@@ -21,6 +20,7 @@ public class UIChat : MonoBehaviour {
 
     //Complaint
     public GameObject panelComplaint, panelForm, buttonChat;
+    public GameObject panelOk, imgComplaintLoad;
     public Dropdown _dropdown;
 
     public TextMeshProUGUI lenghtMessage;

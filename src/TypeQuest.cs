@@ -1,0 +1,4 @@
+public class TypeQuest
+{
+    public enum Type { HackingDoor, DroneHackingDoor }
+}
