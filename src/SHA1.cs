@@ -104,7 +104,7 @@ public class SHA1 : MonoBehaviour
             {
                 using (var cryptoStream = new CryptoStream(memoryStream, Encryptor, CryptoStreamMode.Read))
                 {
-                    bytesRead = cryptoStream.Read(plainTextBytes, 0, plainTextBytes.Length);
+                    bytesRead = cryptoStream.ReadAtLeast(plainTextBytes, plainTextBytes.Length, false);
                     memoryStream.Close();
                     cryptoStream.Close();
                 }

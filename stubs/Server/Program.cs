@@ -16,7 +16,7 @@ using System.Text;
 using System.Text.Json;
 using System.Threading;
 
-public class Program
+class Program
 {
     public static void Main(string[] args)
     {

@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using System.Globalization;
+using LitJson;
+
+/// <summary>
+/// The upgrade tables loaded from the server, by group (keyData order), and the game's data table (jd2).
+/// </summary>
+public static class Improvement
+{
+	public static string[] keyData = { "Hero", "Drone", "Grenade", "Player", "Enemy", "Turret", "Laser", "Camera", "Console",
+		"Generator", "Energy", "ConsoleCamera", "Velcro", "bm_data" };
+
+	public static Dictionary<string, JsonData> jdList = new Dictionary<string, JsonData> ();
+
+	/// <summary>data.json: one table with ImprovementPlayer.dataFeatures.</summary>
+	public static JsonData jd2
+	{
+		get { return ImprovementPlayer.dataFeatures; }
+		set { ImprovementPlayer.dataFeatures = value; }
+	}
+
+	/// <summary>Keeps an upgrade table here and in ImprovementPlayer.itemData.</summary>
+	public static void AddDictionary (string key, JsonData json)
+	{
+		jdList[key] = json;
+		if (ImprovementPlayer.itemData == null) {
+			ImprovementPlayer.itemData = new JsonData ();
+			ImprovementPlayer.itemData.SetJsonType (JsonType.Object);
+		}
+		ImprovementPlayer.itemData[key] = json;
+	}
+
+	/// <summary>A field of an upgrade's level, 0 when absent.</summary>
+	public static float GetValue (string table, string item, int level, string field)
+	{
+		if (!jdList.ContainsKey (table) || !jdList[table].ContainsKey (item))
+			return 0;
+		JsonData lvl = jdList[table][item]["lvl"];
+		if (level >= lvl.Count || !lvl[level].ContainsKey (field))
+			return 0;
+		return float.Parse (lvl[level][field].ToString (), CultureInfo.InvariantCulture);
+	}
+}

@@ -1,0 +1,97 @@
+using LitJson;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Issue 8: the menu's slot machine.</summary>
+public class SlotsTests : GameTest
+{
+    public SlotsTests()
+    {
+        Program.Start("Scene_0");
+        Run("wait 0.1");
+    }
+
+    static string Chips() { return GameObject.Find("SlotChips").GetComponent<Text>().text; }
+    static bool CanSpin() { return GameObject.Find("SlotSpin").GetComponent<Button>().interactable; }
+    static Transform Reel(int i) { return GameObject.Find("SlotReel" + i).transform; }
+
+    [Fact]
+    public void OpenResetsTheReelsAndShowsTheChips()
+    {
+        PlayerSave.SetInt("ChipSlot", 3);
+        Run("click Slots Open", "click Slots Spin", "wait 4", "click Slots Open");
+        Assert.Equal("2", Chips());
+        Assert.True(CanSpin());
+        Assert.Equal(0, Reel(0).childCount + Reel(1).childCount + Reel(2).childCount);
+        Assert.NotNull(GameObject.Find("SlotStart0"));
+        Assert.Null(GameObject.Find("SlotStrip0"));
+        PlayerSave.SetInt("ChipSlot", 0);
+        Run("click Slots Open");
+        Assert.Equal("0", Chips());
+        Assert.False(CanSpin());
+    }
+
+    [Fact]
+    public void SpinTakesAChipAtOnceLandsReelsOneByOneAndPaysAWin()
+    {
+        Random.InitState(3);
+        PlayerSave.SetInt("ChipSlot", 2);
+        Run("click Slots Open", "click Slots Spin", "click Slots Spin");
+        // The second spin, while the reels turn, does nothing.
+        Assert.Equal("1", Chips());
+        Assert.False(CanSpin());
+        PlayerSave.Load();
+        Assert.Equal(1, PlayerSave.GetInt("ChipSlot"));
+        Run("wait 1.9");
+        Assert.Equal(new[] { 1, 0, 0 }, new[] { Reel(0).childCount, Reel(1).childCount, Reel(2).childCount });
+        Run("wait 1.5");
+        string symbol = Reel(0).GetChild(0).name;
+        Assert.Equal(symbol, Reel(1).GetChild(0).name);
+        Assert.Equal(symbol, Reel(2).GetChild(0).name);
+        Assert.NotNull(GameObject.Find("SlotWin"));
+        Assert.Equal(1, PlayerSave.GetInt(symbol.Replace("(Clone)", "")));
+        Assert.True(CanSpin());
+        // Without chips a spin does nothing: the win and the reels stay.
+        PlayerSave.SetInt("ChipSlot", 0);
+        Run("click Slots Spin");
+        Assert.NotNull(GameObject.Find("SlotWin"));
+        Assert.Equal(symbol, Reel(0).GetChild(0).name);
+    }
+
+    [Fact]
+    public void BuyChipTurnsFiveGoldIntoFiveChipsElseOpensTheGoldShop()
+    {
+        EncriptValue.SetInt("Gold", 7);
+        Run("click Slots BuyChip");
+        Assert.Equal("5", Chips());
+        Assert.Equal(2, EncriptValue.GetInt("Gold"));
+        PlayerSave.Load();
+        Assert.Equal(5, PlayerSave.GetInt("ChipSlot"));
+        Run("click Slots BuyChip");
+        Assert.Equal("5", Chips());
+        Assert.Equal(2, EncriptValue.GetInt("Gold"));
+        Assert.Equal(Vector2.zero, Shop.instance.goldShopPanel.offsetMax);
+        Assert.NotEqual(Vector2.zero, Shop.instance.cryptoShopPanel.offsetMax);
+    }
+
+    [Fact]
+    public void WatchedVideoGivesTwoChipsAndRunsTheWaitTimer()
+    {
+        ImprovementPlayer.dataFeatures = JsonMapper.ToObject("{\"TimeWaitAds\": 3}");
+        PlayerSave.SetString("PlayerID", "1001");
+        Run("click Slots WacthVideo", "wait 0.4");
+        Assert.Equal("2", Chips());
+        Assert.Null(GameObject.Find("SlotVideo"));
+        Text timer = GameObject.Find("SlotTimer").GetComponent<Text>();
+        Assert.True(timer.enabled);
+        Assert.Equal("00:00:03", timer.text);
+        WWWForm form = new WWWForm();
+        form.AddField("idPlayer", "1001");
+        form.AddField("Type", "SlotAds");
+        Assert.InRange((int)JsonMapper.ToObject(new WWW(ServerData.hosts[0] + "/Replica/Timer/get.php", form).text)["time"], 1, 3);
+        Run("wait 3");
+        Assert.NotNull(GameObject.Find("SlotVideo"));
+        Assert.False(timer.enabled);
+    }
+}
