@@ -48,6 +48,8 @@ public static partial class Scenes
         EngineLoop.RegisterPrefab("UI/Chat/Message", () => ChatMessage("ChatMessage", false));
         EngineLoop.RegisterPrefab("UI/Chat/Battle", () => ChatMessage("ChatBattle", true));
         EngineLoop.RegisterPrefab("UI/Chat/Warning", () => ChatMessage("ChatWarning", false));
+        // Built now, not first inside the scene's build (see MenuPrefabs).
+        foreach (string path in new[] { "UI/Chat/Message", "UI/Chat/Battle", "UI/Chat/Warning" }) Resources.Load(path);
     }
 
     /// <summary>A message panel: a player's message, or a battle's names and score bar.</summary>

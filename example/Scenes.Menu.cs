@@ -81,19 +81,18 @@ public static partial class Scenes
         GameObject panel = UI("ShopPanel", root.transform, false);
         panel.AddComponent<Animator>();
         panel.AddComponent<AnimationMenu>();
-        Btn("ShopClose", panel.transform);
         string[] tabs = { "Crypto", "Gold", "Vip", "Kit", "Box", "EveryDay" };
         Button[] buttons = new Button[tabs.Length];
         RectTransform[] panels = new RectTransform[tabs.Length];
-        // Shop_0 is the title, Shop_1.. the tabs' labels.
-        TextMeshProUGUI[] lang = new TextMeshProUGUI[tabs.Length + 1];
-        lang[0] = Tmp("ShopTitle", panel.transform);
         for (int i = 0; i < tabs.Length; i++)
         {
             buttons[i] = Btn("Tab" + tabs[i], panel.transform);
-            lang[i + 1] = Tmp("Tab" + tabs[i] + "Label", buttons[i].transform);
             panels[i] = (RectTransform)UI("Shop" + tabs[i], panel.transform).transform;
         }
+        // The words Shop_0..5: the title, the crypto, gold and VIP tabs, buy and close.
+        TextMeshProUGUI[] lang = { Tmp("ShopTitle", panel.transform), Tmp("TabCryptoLabel", buttons[0].transform),
+            Tmp("TabGoldLabel", buttons[1].transform), Tmp("TabVipLabel", buttons[2].transform),
+            Tmp("ShopBuyLabel", Btn("ShopBuy", panels[0]).transform), Tmp("ShopCloseLabel", Btn("ShopClose", panel.transform).transform) };
         Add<Shop>(UI("Shop", root.transform), "panelShopButton", topButton, "canvasMenu", top,
             "shopButtons", buttons, "_lang", lang,
             "cryptoText", new[] { Tmp("TopCrypto", top.transform), Tmp("ShopCryptoText", panel.transform) },
@@ -113,7 +112,5 @@ public static partial class Scenes
             Fill("Fill", row.transform);
             return row;
         });
-        // Loaded now: a prefab first loaded inside a scene's build ends that build's held messages (engine fault).
-        Resources.Load("UI/FeaturesRow");
     }
 }

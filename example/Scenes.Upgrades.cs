@@ -1,7 +1,6 @@
 // The upgrade screen of the base scenes (ImprovementPlayer and the upgrade part of UIMenu) and the
 // base objects whose levels it pushes.
 using UnityEngine;
-using UnityEngine.UI;
 
 public static partial class Scenes
 {

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Reflection.Emit;
 using System.Text;
 using UnityEngine;
 using Xunit;
@@ -24,7 +25,13 @@ public abstract class GameTest : IDisposable
             if (t.IsGenericTypeDefinition) continue;
             foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                 if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-            t.TypeInitializer?.Invoke(null, null);
+            if (t.TypeInitializer == null) continue;
+            // Runs the static initializer again (reflection's Invoke does not, on this runtime).
+            DynamicMethod init = new DynamicMethod("init", null, Type.EmptyTypes, t.Module, true);
+            ILGenerator il = init.GetILGenerator();
+            il.Emit(OpCodes.Call, t.TypeInitializer);
+            il.Emit(OpCodes.Ret);
+            ((Action)init.CreateDelegate(typeof(Action)))();
         }
         TcpListener free = new TcpListener(IPAddress.Loopback, 0);
         free.Start();

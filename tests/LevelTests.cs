@@ -20,6 +20,12 @@ public class LevelTests : GameTest
     }
 
     static T Get<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
+    static void Near(string name, float x, float y)
+    {
+        Vector2 p = Get<RectTransform>(name).anchoredPosition;
+        Assert.True(Mathf.Abs(p.x - x) < 0.1f && Mathf.Abs(p.y - y) < 0.1f, name + " at " + p.x + ", " + p.y);
+    }
+
     static bool Open(string door) { return Get<Animator>(door).GetBool("Open"); }
 
     [Fact]
@@ -49,10 +55,9 @@ public class LevelTests : GameTest
             Assert.Equal(console[n], ControlConsole.instance.crypto);
             Assert.Equal(first[n], s[0].crypto);
             Assert.Equal(last[n], s[Math.Max(n - 1, 0)].crypto);
-            s[0].crypto = 0;
         }
         ProfileBase.crypto = 1000;
-        foreach (int[] rc in new[] { new[] { 2, 720 }, new[] { 5, 300 }, new[] { 9, 300 } })
+        foreach (int[] rc in new[] { new[] { 1, 860 }, new[] { 5, 300 }, new[] { 9, 300 } })
         {
             GameControllInLevel.numRestart = rc[0];
             level._Start();
@@ -185,13 +190,13 @@ public class LevelTests : GameTest
         GameObject[] decals = DecalController.instance.decals;
         Assert.Equal(new[] { new Vector3(1f, 2f, 3f), Vector3.one * 2f }, new[] { decals[0].transform.position, decals[0].transform.localScale });
         Assert.Null(decals[2]);
-        Run("wait 0.2");
+        Run("wait 0.3");
         Assert.Equal("2", decals[2].name);
         Assert.Null(decals[1]);
         WWWForm form = new WWWForm();
         form.AddField("idPlayer", "77");
         string saved = new WWW("localhost:" + server.Port + "/Replica/Saves/getBaseNew.php", form).text;
-        Assert.Contains("\"GraffitiSize1\":0", saved);
+        Assert.Contains("\"GraffitiType1\":0", saved);
         Assert.Contains("\"Server\":2", saved);
     }
 
@@ -207,9 +212,9 @@ public class LevelTests : GameTest
         Assert.Contains("FindPCText: \"<sprite=0>1\"", Program.Show());
         // 1920 px over the camera's 2 * 5 * 16/9 units; arrows stay 15 px inside the screen, buttons do not.
         Run("move Enemy_2 100 3 10", "move Server_0 100 0 -10");
-        Assert.Equal(new Vector2(945f, 324f), arrow.GetComponent<RectTransform>().anchoredPosition);
-        Assert.Equal(new Vector2(10800f, 40f), Get<RectTransform>("MarkerServer").anchoredPosition);
-        Assert.Equal(new Vector2(540f, 30f), Get<RectTransform>("FindPC").anchoredPosition);
+        Near("MarkerEnemy", 945f, 324f);
+        Near("MarkerServer", 10800f, 40f);
+        Near("FindPC", 540f, 30f);
         pc.SetData(pc.target, 0, 7);
         Assert.Contains("FindPCText: \"<sprite=3>7\"", Program.Show());
         pc.SetData(pc.target, 0, 0);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Issue 6: the menu's settings, shop and info button, played as the menu.</summary>
@@ -88,7 +89,7 @@ public class MenuTests : GameTest
         Run("click Shop ShopButtons 1");
         string show = Program.Show();
         Assert.Contains("TabGoldLabel: \"<sprite=1>" + LocalizationManager.GetWord("Shop_2") + "\"", show);
-        Assert.Contains("TabKitLabel: \"" + LocalizationManager.GetWord("Shop_4") + "\"", show);
+        Assert.Contains("ShopCloseLabel: \"" + LocalizationManager.GetWord("Shop_5") + "\"", show);
         Assert.Contains("TopCrypto: \"<sprite=0>250\"", show);
         Assert.Contains("ShopGoldText: \"<sprite=1>7\"", show);
         Assert.Contains("TabGold: button (off)", show);

@@ -19,7 +19,9 @@ public class SlotsTests : GameTest
     [Fact]
     public void OpenResetsTheReelsAndShowsTheChips()
     {
+        Random.InitState(0);
         PlayerSave.SetInt("ChipSlot", 3);
+        // Seed 0: the spin loses.
         Run("click Slots Open", "click Slots Spin", "wait 4", "click Slots Open");
         Assert.Equal("2", Chips());
         Assert.True(CanSpin());
@@ -35,7 +37,8 @@ public class SlotsTests : GameTest
     [Fact]
     public void SpinTakesAChipAtOnceLandsReelsOneByOneAndPaysAWin()
     {
-        Random.InitState(3);
+        // Seed 12: the first spin wins symbol 8 (Item5).
+        Random.InitState(12);
         PlayerSave.SetInt("ChipSlot", 2);
         Run("click Slots Open", "click Slots Spin", "click Slots Spin");
         // The second spin, while the reels turn, does nothing.
@@ -45,12 +48,13 @@ public class SlotsTests : GameTest
         Assert.Equal(1, PlayerSave.GetInt("ChipSlot"));
         Run("wait 1.9");
         Assert.Equal(new[] { 1, 0, 0 }, new[] { Reel(0).childCount, Reel(1).childCount, Reel(2).childCount });
-        Run("wait 1.5");
+        Run("wait 2.1");
         string symbol = Reel(0).GetChild(0).name;
+        Assert.Equal("Item5(Clone)", symbol);
         Assert.Equal(symbol, Reel(1).GetChild(0).name);
         Assert.Equal(symbol, Reel(2).GetChild(0).name);
         Assert.NotNull(GameObject.Find("SlotWin"));
-        Assert.Equal(1, PlayerSave.GetInt(symbol.Replace("(Clone)", "")));
+        Assert.Equal(1, PlayerSave.GetInt("Item5"));
         Assert.True(CanSpin());
         // Without chips a spin does nothing: the win and the reels stay.
         PlayerSave.SetInt("ChipSlot", 0);

@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -60,7 +59,7 @@ public class TutorialTests : GameTest
         Assert.Contains(Hint(W("Tutorial_text_6")), Program.Show());
         Assert.True(FirstTutorial.instance.invisible);
         Run("move Player 0 0 0", "move Player 10 0 0");
-        Assert.Single(Program.Show().Split('\n').Where(l => l.Contains(Hint(W("Tutorial_text_6")))));
+        Assert.Single(Program.Show().Split('\n'), l => l.Contains(Hint(W("Tutorial_text_6"))));
         Run("move Player 20 0 0");
         string shown = Program.Show();
         Assert.DoesNotContain(Hint(W("Tutorial_text_6")), shown);

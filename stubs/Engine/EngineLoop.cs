@@ -39,11 +39,11 @@ namespace UnityEngine
         {
             if (prefabs.TryGetValue(path, out GameObject p)) return p;
             if (!prefabBuilders.TryGetValue(path, out Func<GameObject> build)) return null;
-            bool was = prefabBuilding;
+            bool wasPrefab = prefabBuilding, wasBuilding = building;
             prefabBuilding = building = true;
             p = build();
-            prefabBuilding = was;
-            building = was;
+            prefabBuilding = wasPrefab;
+            building = wasBuilding;
             return prefabs[path] = p;
         }
 
