@@ -23,16 +23,23 @@ public static partial class Scenes
         GameObject form = UI("ChatComplaintForm", cp);
         Dropdown reason = UI("ChatReason", form.transform).AddComponent<Dropdown>();
         reason.captionText = Label("ChatReasonText", reason.transform);
-        for (int i = 0; i < 4; i++) reason.options.Add(new Dropdown.OptionData("Reason " + i));
+        for (int i = 0; i < 5; i++) reason.options.Add(new Dropdown.OptionData("Reason " + i));
+        TMPro.TMP_InputField input = TmpInput("ChatInput", p);
+        GameObject next = Btn("ChatNext", p).gameObject, back = Btn("ChatBack", p).gameObject, begin = Btn("ChatBegin", p).gameObject;
+        // The labels of Chat_0..Chat_9, in that order.
+        string[] names = { "ChatTitle", "ChatSendLabel", "ChatInputHint", "ChatComplaintTitle", "ChatReasonLabel", "ChatCancelLabel",
+            "ChatBackLabel", "ChatNextLabel", "ChatBeginLabel", "ChatAdminTitle" };
+        Transform[] at = { p, p, input.transform, form.transform, form.transform, form.transform, back.transform, next.transform, begin.transform, box };
+        TMPro.TextMeshProUGUI[] lang = new TMPro.TextMeshProUGUI[names.Length];
+        for (int i = 0; i < names.Length; i++) lang[i] = Tmp(names[i], at[i]);
         chat.AddComponent<Chat>();
         chat.AddComponent<ChatControl>();
         Add<UIChat>(chat, "prefabMessage", Resources.Load<GameObject>("UI/Chat/Message"), "prefabMesBattle", Resources.Load<GameObject>("UI/Chat/Battle"),
             "prefabMesWarning", Resources.Load<GameObject>("UI/Chat/Warning"), "panelChat", panel, "chatPanel", panel, "imgLoad", UI("ChatLoad", p),
             "buttonAdmin", Btn("ChatAdmin", p).gameObject, "parentPanel", (RectTransform)UI("ChatContent", p).transform,
-            "butNext", Btn("ChatNext", p).gameObject, "butBack", Btn("ChatBack", p).gameObject, "butBegin", Btn("ChatBegin", p).gameObject,
-            "_input", TmpInput("ChatInput", p), "inputAdmin", TmpInput("ChatAdminInput", box), "labelChat", Tmp("ChatLabel", p),
-            "panelComplaint", complaint, "panelForm", form, "panelOk", UI("ChatComplaintOk", cp, false), "imgComplaintLoad", UI("ChatComplaintLoad", cp, false),
-            "_dropdown", reason, "lenghtMessage", Tmp("ChatCount", p), "_lang", new[] { Tmp("ChatComplaintTitle", form.transform), Tmp("ChatAdminTitle", box) });
+            "butNext", next, "butBack", back, "butBegin", begin, "_input", input, "inputAdmin", TmpInput("ChatAdminInput", box),
+            "labelChat", Tmp("ChatLabel", p), "panelComplaint", complaint, "panelForm", form, "panelOk", UI("ChatComplaintOk", cp, false),
+            "imgComplaintLoad", UI("ChatComplaintLoad", cp, false), "_dropdown", reason, "lenghtMessage", Tmp("ChatCount", p), "_lang", lang);
         chat.AddComponent<NetworkAsync.Chat.Complaint>();
 
         GameObject profile = UI("ProfileUI");
@@ -48,8 +55,6 @@ public static partial class Scenes
         EngineLoop.RegisterPrefab("UI/Chat/Message", () => ChatMessage("ChatMessage", false));
         EngineLoop.RegisterPrefab("UI/Chat/Battle", () => ChatMessage("ChatBattle", true));
         EngineLoop.RegisterPrefab("UI/Chat/Warning", () => ChatMessage("ChatWarning", false));
-        // Built now, not first inside the scene's build (see MenuPrefabs).
-        foreach (string path in new[] { "UI/Chat/Message", "UI/Chat/Battle", "UI/Chat/Warning" }) Resources.Load(path);
     }
 
     /// <summary>A message panel: a player's message, or a battle's names and score bar.</summary>

@@ -28,7 +28,5 @@ public static partial class Scenes
             Tmp("Price", item.transform);
             return item;
         });
-        // Built now, not first inside the scene's build (see MenuPrefabs).
-        Resources.Load("UI/BlackMarket/Item");
     }
 }

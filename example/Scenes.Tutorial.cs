@@ -1,5 +1,6 @@
-// The first tutorial (Tutorial_new): the hints, their triggers, a player to walk into them, and the
-// sign-up panel. The hint panel and the world arrow are the prefabs Tutorial/CanvasTutorial and Tutorial/Arrow.
+// The first tutorial (Tutorial_new): a level (the base scenes' Level part, played as Game) with the
+// tutorial, its hint triggers beyond the doors (camera at x 40, grenade at x 50), and the sign-up panel.
+// The hint panel and the world arrow are the prefabs Tutorial/CanvasTutorial and Tutorial/Arrow.
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -9,25 +10,16 @@ public static partial class Scenes
 {
     static partial void Tutorial()
     {
+        Level();
         Sounds("TutorialOpen", "Button");
-        GameObject level = Obj("Level");
-        level.AddComponent<ControlGame>();
-        level.AddComponent<GameControllInLevel>();
-
         GameObject tut = Obj("Tutorial");
         tut.AddComponent<Tutorial>();
         RectTransform butInvisible = UI("ButInvisible").GetComponent<RectTransform>();
         butInvisible.localPosition = new Vector3(300f, -400f, 0f);
-        Add<FirstTutorial>(tut, "butInvisible", butInvisible, "positionGrenade", TutPlace("PositionGrenade", 22f),
+        Add<FirstTutorial>(tut, "butInvisible", butInvisible, "positionGrenade", TutPlace("PositionGrenade", 52f),
             "checkPoint", TutPlace("CheckPoint", 0f));
-
-        // The camera's view and the place to throw a grenade from.
-        TutTrigger("CameraTrigger", 10f, "Camera");
-        TutTrigger("GrenadeTrigger", 20f, "PosThrowGrenade");
-        GameObject player = Obj("Player");
-        GameObject playerEvent = Obj("PlayerEvent", player.transform);
-        playerEvent.tag = "PlayerEvent";
-        playerEvent.AddComponent<BoxCollider>();
+        TutTrigger("CameraTrigger", 40f, "Camera");
+        TutTrigger("GrenadeTrigger", 50f, "PosThrowGrenade");
 
         // Sign-up: labels, the name and age panel, and the loading panel shown while the server answers.
         GameObject signUp = UI("SignUp");

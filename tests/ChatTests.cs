@@ -110,7 +110,7 @@ public class ChatTests : GameTest
         Post("2002", "*Rules");
         Post("12", "{\"name_1\":\"Wolves\",\"name_2\":\"Bears\",\"score_1\":\"3\",\"score_2\":\"1\",\"win\":\"true\"}");
         Join();
-        Run("click Chat OpenAdminMessage", "set ChatAdminInput Meet", "click Chat SendAdminMessage", "click Chat Open", "wait 1.5");
+        Run("click Chat OpenAdminMessage", "set ChatAdminInput Me:e;t", "click Chat SendAdminMessage", "click Chat Open", "wait 1.5");
         Assert.Null(Find("ChatAdminPanel"));
         Assert.Equal("Meet", Find("ChatWarning(Clone)").GetComponent<PanelMessage>().message.text);
         Assert.Equal("Wolves", Tmp("MesLeft"));

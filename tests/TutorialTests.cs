@@ -7,6 +7,8 @@ public class TutorialTests : GameTest
 {
     public TutorialTests()
     {
+        // A new player's load plays the tutorial as a level.
+        ControlGame._typeGame = ControlGame.TypeGame.Game;
         Program.Start("Tutorial_new");
     }
 
@@ -45,7 +47,7 @@ public class TutorialTests : GameTest
         Assert.True(target.Find("ArrowUI").gameObject.activeSelf);
         Tutorial.Open("world", GameObject.Find("PositionGrenade").transform, -100f);
         Run("wait 0.02");
-        Assert.Equal(new Vector3(22f, 0f, 0f), GameObject.Find("Arrow(Clone)").transform.position);
+        Assert.Equal(new Vector3(52f, 0f, 0f), GameObject.Find("Arrow(Clone)").transform.position);
         Tutorial.Close();
         Run("wait 0.02");
         Assert.Null(GameObject.Find("Arrow(Clone)"));
@@ -55,16 +57,16 @@ public class TutorialTests : GameTest
     [Fact]
     public void TriggersShowTheCameraHintOnceThenTheGrenadeHint()
     {
-        Run("click Tutorial OpenDoor", "move Player 10 0 0");
+        Run("click Tutorial OpenDoor", "move Player 40 0 0");
         Assert.Contains(Hint(W("Tutorial_text_6")), Program.Show());
         Assert.True(FirstTutorial.instance.invisible);
-        Run("move Player 0 0 0", "move Player 10 0 0");
+        Run("move Player 0 0 0", "move Player 40 0 0");
         Assert.Single(Program.Show().Split('\n'), l => l.Contains(Hint(W("Tutorial_text_6"))));
-        Run("move Player 20 0 0");
+        Run("move Player 50 0 0");
         string shown = Program.Show();
         Assert.DoesNotContain(Hint(W("Tutorial_text_6")), shown);
         Assert.Contains(Hint(W("Tutorial_text_11")), shown);
-        Assert.Equal(new Vector3(22f, 0f, 0f), GameObject.Find("Arrow(Clone)").transform.position);
+        Assert.Equal(new Vector3(52f, 0f, 0f), GameObject.Find("Arrow(Clone)").transform.position);
     }
 
     [Fact]
@@ -86,7 +88,8 @@ public class TutorialTests : GameTest
         Assert.Equal("load", SceneManager.GetActiveScene().name);
         Assert.Equal(1, PlayerSave.GetInt("Tutorial"));
         Assert.Equal(1, PlayerSave.GetInt("EndReg"));
-        Assert.Equal("Scene_" + PlayerSave.GetInt("SceneGamePlayer"), LoadScene.nameLoad);
+        Run("wait 10");
+        Assert.Equal("Scene_" + PlayerSave.GetInt("SceneGamePlayer"), SceneManager.GetActiveScene().name);
         WWWForm form = new WWWForm();
         form.AddField("idPlayer", id);
         Assert.Contains("abc de_f", new WWW(ServerData.hosts[0] + "/Replica/ProfilePlayer/getProfile.php", form).text);

@@ -200,7 +200,8 @@ namespace UnityEngine
             }
             Coroutine c = new Coroutine(this, routine);
             EngineLoop.coroutines.Add(c);
-            c.Step();
+            try { c.Step(); }
+            catch (Exception e) { c.done = true; Debug.LogException(e); }
             return c;
         }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
@@ -289,6 +290,7 @@ namespace UnityEngine
         internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waiting;
         internal bool done;
+        internal int frame;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; stack.Push(routine); }
         internal bool Holds(IEnumerator e) { return stack.Contains(e); }
@@ -297,7 +299,7 @@ namespace UnityEngine
         internal bool Ready(bool endOfFrame)
         {
             if (waiting is WaitForEndOfFrame) return endOfFrame;
-            if (endOfFrame) return false;
+            if (endOfFrame || frame == Time.frameCount) return false;
             if (waiting is WaitForSeconds w) return Time.time >= w.until - 1e-4f;
             if (waiting is Coroutine c) return c.done;
             if (waiting is AsyncOperation op) return op.isDone;
@@ -306,6 +308,7 @@ namespace UnityEngine
 
         internal void Step()
         {
+            frame = Time.frameCount;
             while (!done && stack.Count > 0)
             {
                 if (owner == null || !owner.gameObject.activeInHierarchy) { done = true; return; }
