@@ -23,6 +23,11 @@ public class LoadTests : GameTest
         Assert.Null(new WWW("localhost:" + server.Port + path, form).error);
     }
 
+    void Value(string id, string name, string value)
+    {
+        Post("/Replica/Value/setValue.php", "idPlayer", id, "NameTable", name, "Value", value);
+    }
+
     static void Returning()
     {
         PlayerSave.SetString("PlayerID", "1000");
@@ -83,22 +88,22 @@ public class LoadTests : GameTest
 
         ServerData.hosts = new[] { "localhost:" + server.Port };
         Returning();
-        Post("/Replica/Value/setValue.php", "idPlayer", "server", "NameTable", "Version", "Value", "2.0");
-        Post("/Replica/Value/setValue.php", "idPlayer", "server", "NameTable", "NextVersion", "Value", "2.1");
+        Value("server", "Version", "2.0");
+        Value("server", "NextVersion", "2.1");
         Program.Start();
         Run("wait 5");
         Assert.Contains(Panel("NewRealise"), Program.Show());
         Assert.True(Active("ButtonUpdate"));
 
-        Post("/Replica/Value/setValue.php", "idPlayer", "server", "NameTable", "Version", "Value", "1.0");
-        Post("/Replica/Value/setValue.php", "idPlayer", "1000", "NameTable", "Ban", "Value", "true");
+        Value("server", "Version", "1.0");
+        Value("1000", "Ban", "true");
         Program.Start();
         Run("wait 2", "click UpdateInfo Close", "wait 1");
         Assert.Contains(Panel("YourBanned"), Program.Show());
 
-        Post("/Replica/Value/setValue.php", "idPlayer", "1000", "NameTable", "Ban", "Value", "false");
-        Post("/Replica/Value/setValue.php", "idPlayer", "1000", "NameTable", "status", "Value", "true");
-        Post("/Replica/Value/setValue.php", "idPlayer", "1000", "NameTable", "device_id", "Value", "other-device");
+        Value("1000", "Ban", "false");
+        Value("1000", "status", "true");
+        Value("1000", "device_id", "other-device");
         Program.Start();
         Run("wait 3");
         Assert.Contains(Panel("YourOnline"), Program.Show());

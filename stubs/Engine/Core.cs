@@ -41,7 +41,7 @@ namespace UnityEngine
         public static string productName = "Game";
         public static bool isEditor { get { return false; } }
         public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
-        public static bool isQuitting { get; private set; }
+        public static bool isQuitting { get; internal set; }
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
         public static event LogCallback logMessageReceived;
         internal static void Log(string text, LogType type) { logMessageReceived?.Invoke(text, string.Empty, type); }

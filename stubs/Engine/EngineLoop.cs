@@ -56,6 +56,7 @@ namespace UnityEngine
             Time.time = 0f; Time.frameCount = 0; Time.timeScale = 1f;
             PlayerPrefs.Forget();
             Physics.touching.Clear();
+            Application.isQuitting = false;
         }
 
         internal static void Register(GameObject go)

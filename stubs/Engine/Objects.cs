@@ -150,8 +150,12 @@ namespace UnityEngine
                     ?? b.GetType().GetMethods(EngineLoop.All).FirstOrDefault(x => x.Name == methodName && x.GetParameters().Length == 1);
                 if (m == null) continue;
                 found = true;
-                object result = m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { value });
-                if (result is IEnumerator e) b.StartCoroutine(e);
+                try
+                {
+                    object result = m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { value });
+                    if (result is IEnumerator e) b.StartCoroutine(e);
+                }
+                catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
             }
             if (!found) Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
         }
