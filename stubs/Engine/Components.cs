@@ -14,7 +14,6 @@ namespace UnityEngine
         public string state { get; private set; } = string.Empty;
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
-        public void SetTrigger(string name) { parameters[name] = true; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public void Play(string stateName) { state = stateName; }
         internal override Object CloneObject()
@@ -35,7 +34,6 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
-        public void PlayOneShot(AudioClip c) { isPlaying = true; }
     }
 
     public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }

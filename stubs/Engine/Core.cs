@@ -188,7 +188,6 @@ namespace UnityEngine
             return File.Exists(path) ? new AssetBundle { name = Path.GetFileName(path) } : null;
         }
         public T LoadAsset<T>(string name) where T : Object, new() { return new T { name = name }; }
-        public void Unload(bool unloadAllLoadedObjects) { destroyed = true; }
     }
 
     /// <summary>Remote settings, read from remote-settings.json in the data folder (absent: false/0).</summary>

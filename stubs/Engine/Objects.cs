@@ -44,7 +44,6 @@ namespace UnityEngine
             if (obj == null) return;
             EngineLoop.destroys.Add(new KeyValuePair<float, Object>(Time.time + t, obj));
         }
-        public static void DestroyImmediate(Object obj) { EngineLoop.DestroyNow(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -56,7 +55,6 @@ namespace UnityEngine
         {
             return EngineLoop.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
         }
-        public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
     }
 
     public class GameObject : Object
@@ -213,20 +211,17 @@ namespace UnityEngine
         public void StopAllCoroutines() { foreach (Coroutine c in EngineLoop.coroutines) if (c.owner == this) c.done = true; }
 
         public void Invoke(string methodName, float time) { EngineLoop.invokes.Add(new EngineLoop.Invocation { time = Time.time + time, target = this, method = methodName }); }
-        public void CancelInvoke() { EngineLoop.invokes.RemoveAll(i => i.target == this); }
-        public bool IsInvoking(string methodName) { return EngineLoop.invokes.Any(i => i.target == this && i.method == methodName); }
 
         public static void print(object message) { Debug.Log(message); }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal List<Transform> children = new List<Transform>();
         Transform m_Parent;
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
         public Quaternion rotation = Quaternion.identity;
-        public Quaternion localRotation { get { return rotation; } set { rotation = value; } }
 
         internal virtual void CopyFrom(Transform t)
         {
@@ -258,7 +253,6 @@ namespace UnityEngine
         public Transform root { get { return m_Parent == null ? this : m_Parent.root; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int i) { return children[i]; }
-        public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
         /// <summary>Finds a child by name, or by a path of names separated by '/'.</summary>
         public Transform Find(string n)
@@ -338,7 +332,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1f : 0f; } }
     }
 
     /// <summary>Copies objects as the engine's Instantiate does, pointing references inside the copy at the copy.</summary>
