@@ -1,6 +1,8 @@
 // The host's part: registers the scenes and prefabs, starts with the loading scene, runs frames and
 // reads a user's actions from standard input, one a line (see README).
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -29,41 +31,49 @@ public static class Program
         EngineLoop.Frame();
     }
 
-    /// <summary>Runs one action line and gives what it prints.</summary>
+    /// <summary>Runs one action line and gives what it prints; a line that can't be run gives one error line.</summary>
     public static string Command(string line)
     {
         string[] w = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
         if (w.Length == 0) return string.Empty;
-        switch (w[0])
+        try
         {
-            case "click":
-                Click(w[1], w[2].Split(' ', 2));
-                EngineLoop.Frame();
-                return string.Empty;
-            case "set":
-                Set(Find(w[1]), w.Length > 2 ? w[2] : string.Empty);
-                EngineLoop.Frame();
-                return string.Empty;
-            case "move":
-                float[] p = w[2].Split(' ').Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
-                Find(w[1]).transform.position = new Vector3(p[0], p[1], p[2]);
-                EngineLoop.Frame();
-                return string.Empty;
-            case "wait":
-                EngineLoop.Run(float.Parse(w[1], CultureInfo.InvariantCulture));
-                return string.Empty;
-            case "scene":
-                if (w.Length > 2) ControlGame._typeGame = (ControlGame.TypeGame)Enum.Parse(typeof(ControlGame.TypeGame), w[2]);
-                SceneManager.LoadSceneAsync(w[1]);
-                EngineLoop.Frame();
-                return string.Empty;
-            case "show":
-                return Show();
-            case "quit":
-                Application.Quit();
-                return string.Empty;
+            switch (w[0])
+            {
+                case "click":
+                    Click(w[1], w[2].Split(' ', StringSplitOptions.RemoveEmptyEntries));
+                    EngineLoop.Frame();
+                    return string.Empty;
+                case "set":
+                    if (GameObject.Find(w[1]) == null && w[1].Contains('.')) SetStatic(w[1], w[2]);
+                    else Set(Find(w[1]), w.Length > 2 ? w[2] : string.Empty);
+                    EngineLoop.Frame();
+                    return string.Empty;
+                case "move":
+                    float[] p = w[2].Split(' ').Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
+                    Find(w[1]).transform.position = new Vector3(p[0], p[1], p[2]);
+                    EngineLoop.Frame();
+                    return string.Empty;
+                case "wait":
+                    EngineLoop.Run(float.Parse(w[1], CultureInfo.InvariantCulture));
+                    return string.Empty;
+                case "scene":
+                    if (w.Length > 2) ControlGame._typeGame = (ControlGame.TypeGame)Enum.Parse(typeof(ControlGame.TypeGame), w[2]);
+                    SceneManager.LoadSceneAsync(w[1]);
+                    EngineLoop.Frame();
+                    return string.Empty;
+                case "show":
+                    return w.Length > 1 ? Inspect(Find(w[1])) : Show();
+                case "quit":
+                    Application.Quit();
+                    return string.Empty;
+            }
+            return "Unknown action: " + line + Environment.NewLine;
         }
-        return "Unknown action: " + line + Environment.NewLine;
+        catch (Exception e) when (e is ArgumentException || e is FormatException || e is InvalidCastException || e is IndexOutOfRangeException || e is OverflowException)
+        {
+            return "Error: " + line + ": " + e.Message + Environment.NewLine;
+        }
     }
 
     static GameObject Find(string name)
@@ -73,20 +83,48 @@ public static class Program
         return go;
     }
 
-    /// <summary>A button press: the method of the object's script, with its argument read as the method takes it.</summary>
+    /// <summary>A button press, or a call that a script missing from this version makes: the method (static
+    /// ones too) of the object's scripts, each argument read as its parameter takes it; optional parameters
+    /// left out take their defaults.</summary>
     static void Click(string obj, string[] call)
     {
         GameObject go = Find(obj);
-        object arg = null;
-        if (call.Length > 1)
+        string[] args = call.Skip(1).ToArray();
+        bool found = false;
+        foreach (MonoBehaviour b in go.GetComponents<MonoBehaviour>())
         {
-            Type type = go.GetComponents<MonoBehaviour>().SelectMany(b => b.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                .First(m => m.Name == call[0] && m.GetParameters().Length == 1).GetParameters()[0].ParameterType;
-            if (typeof(Component).IsAssignableFrom(type)) arg = Find(call[1]).GetComponent(type);
-            else if (type.IsEnum) arg = Enum.Parse(type, call[1]);
-            else arg = Convert.ChangeType(call[1], type, CultureInfo.InvariantCulture);
+            MethodInfo m = b.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+                .FirstOrDefault(x => x.Name == call[0] && x.DeclaringType.Assembly != typeof(MonoBehaviour).Assembly
+                    && x.GetParameters().Length >= args.Length && x.GetParameters().Count(q => !q.IsOptional) <= args.Length);
+            if (m == null || (found && m.IsStatic)) continue;
+            object[] values = m.GetParameters().Select((q, i) => i < args.Length ? Arg(args[i], q.ParameterType) : q.DefaultValue).ToArray();
+            found = true;
+            try
+            {
+                if (m.Invoke(m.IsStatic ? null : b, values) is IEnumerator e) b.StartCoroutine(e);
+            }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
-        go.SendMessage(call[0], arg);
+        if (!found) throw new ArgumentException("No method " + call[0] + " taking " + args.Length + " arguments on " + obj);
+    }
+
+    /// <summary>An argument as its parameter takes it: an object's name for a Component or GameObject, an enum's value name, a number, true/false.</summary>
+    static object Arg(string value, Type type)
+    {
+        if (typeof(Component).IsAssignableFrom(type)) return Find(value).GetComponent(type);
+        if (type == typeof(GameObject)) return Find(value);
+        if (type.IsEnum) return Enum.Parse(type, value);
+        return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>Sets a static field of a script class (CLASS.FIELD), as the scripts missing from this version do.</summary>
+    static void SetStatic(string name, string value)
+    {
+        int dot = name.LastIndexOf('.');
+        Type type = typeof(ControlGame).Assembly.GetType(name.Substring(0, dot)) ?? throw new ArgumentException("No script class " + name.Substring(0, dot));
+        FieldInfo f = type.GetField(name.Substring(dot + 1), BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+            ?? throw new ArgumentException("No static field " + name);
+        f.SetValue(null, Arg(value, f.FieldType));
     }
 
     /// <summary>Types into an input field, each character through onValidateInput, or sets a toggle, slider or dropdown.</summary>
@@ -114,6 +152,33 @@ public static class Program
         else if (go.GetComponent<Slider>() is Slider slider) slider.value = float.Parse(value, CultureInfo.InvariantCulture);
         else if (go.GetComponent<Dropdown>() is Dropdown dropdown) dropdown.value = int.Parse(value);
         else throw new ArgumentException(go.name + " takes no value");
+    }
+
+    /// <summary>One object as an inspector shows it: its position (a UI object's anchored one), each component's fields of plain types (and
+    /// of the plain classes they hold), "(off)" when disabled, then its children.</summary>
+    static string Inspect(GameObject go, string indent = "")
+    {
+        StringBuilder sb = new StringBuilder();
+        sb.AppendLine(indent + go.name + (go.activeSelf ? " at " : " (inactive) at ")
+            + (go.transform is RectTransform rect ? rect.anchoredPosition.ToString() : go.transform.position.ToString()));
+        foreach (Component c in go.GetComponents<Component>().Where(c => !(c is Transform)))
+            sb.AppendLine(indent + "  " + c.GetType().Name + (c is Behaviour b && !b.enabled ? " (off)" : "") + ": " + string.Join(", ", Values(c, c.GetType(), "")));
+        for (int i = 0; i < go.transform.childCount; i++)
+            sb.Append(Inspect(go.transform.GetChild(i).gameObject, indent + "  "));
+        return sb.ToString();
+    }
+
+    static IEnumerable<string> Values(object target, Type type, string prefix)
+    {
+        for (; type != typeof(Component) && type != typeof(Behaviour) && type != typeof(MonoBehaviour) && type != typeof(object); type = type.BaseType)
+            foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                object v = f.GetValue(target);
+                string name = prefix + f.Name.TrimStart('<').Split('>')[0];
+                if (v is string || v is ValueType) yield return name + " " + Convert.ToString(v, CultureInfo.InvariantCulture);
+                else if (v != null && f.FieldType.IsNested && !(v is UnityEngine.Object))
+                    foreach (string value in Values(v, f.FieldType, name + ".")) yield return value;
+            }
     }
 
     /// <summary>Each active object's visible state: texts, fills, interactable buttons, toggles, sliders.</summary>

@@ -163,17 +163,17 @@ public class GameControllInLevel : MonoBehaviour
         else if (server.Count == 2)
         {
             // Two servers with crypto 250: the console gets 100, server 0 gets 75 and server 1
-            // gets 25.
+            // gets the 75 left.
             int cr = (crypto / 100) * 50;
             int crComp = (crypto - cr) / 2;
-            int crComp1 = cr - crComp;
+            int crComp1 = crypto - cr - crComp;
 
             server[0].crypto = crComp;
             server[1].crypto = crComp1;
 
             int inf = (info / 100) * 50;
             int infComp = (info - inf) / 2;
-            int infComp1 = inf - infComp;
+            int infComp1 = info - inf - infComp;
 
             server[0].info = infComp < 0 ? 0 : infComp;
             server[1].info = infComp1 < 0 ? 0 : infComp1;

@@ -48,7 +48,7 @@ public class LevelTests : GameTest
         GameControllInLevel level = GameControllInLevel.instance;
         List<ServerEnemy> s = new List<ServerEnemy>();
         for (int i = 0; i < 4; i++) s.Add(new GameObject("S" + i).AddComponent<ServerEnemy>());
-        int[] console = { 250, 140, 100, 80, 60 }, first = { 0, 110, 75, 56, 47 }, last = { 0, 110, 25, 56, 47 };
+        int[] console = { 250, 140, 100, 80, 60 }, first = { 0, 110, 75, 56, 47 }, last = { 0, 110, 75, 56, 47 };
         for (int n = 0; n <= 4; n++)
         {
             level.SetInServerData(s.GetRange(0, n));
