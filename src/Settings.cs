@@ -41,9 +41,8 @@ public class Settings : MonoBehaviour
 
     void Start()
     {
-        // A zero music volume is read as "never saved", so the slider defaults are stored; a
-        // volume saved as exactly 0 is also overwritten here.
-        if (PlayerSave.GetFloat("VolumeMusic") == 0)
+        // A music volume never saved reads as empty, so the slider defaults are stored.
+        if (PlayerSave.GetString("VolumeMusic") == string.Empty)
         {
             PlayerSave.SetFloat("VolumeMusic", musicSlider.value, false);
             PlayerSave.SetFloat("VolumeSound", soundSlider.value, false);

@@ -77,11 +77,23 @@ public class UIMenu : MonoBehaviour
         SetCrypto();
         SetGold();
         Shop.instance._Start();
+        Shop.GetCrypto();
+        Shop.GetGold();
+        Energy.instance._Start();
 
         // One frame later, so UIChat.Start has taken the chat button.
         yield return null;
-        if (ControlGame._typeGame == ControlGame.TypeGame.Menu)
-            NetworkAsync.Chats.Chat.instance._Start();
+        if (ControlGame._typeGame != ControlGame.TypeGame.Menu)
+            yield break;
+        NetworkAsync.Chats.Chat.instance._Start();
+
+        // The player's name is kept on the server (sign-up and the settings send it).
+        WWWForm form = new WWWForm();
+        form.AddField("idPlayer", PlayerSave.GetString("PlayerID"));
+        WWW www = new WWW(ServerData.hosts[ServerData.valueHost] + "/Replica/ProfilePlayer/getProfile.php", form);
+        yield return www;
+        if (www.error == null)
+            Settings.instance.SetName(LitJson.JsonMapper.ToObject(www.text)["name"].ToString());
     }
 
     public void SetCrypto()

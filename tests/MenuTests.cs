@@ -61,6 +61,32 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void MenuStartShowsTheShopsBalancesTheKeptNameAndTheGuardsEnergy()
+    {
+        Run("set InputName Alice", "click Settings SetNameInput");
+        PlayerSave.SetInt("Tutorial", 1);
+        EncriptValue.SetInt("Crypto", 500);
+        EncriptValue.SetInt("Gold", 120);
+        PlayerSave.SetInt("EnergyGuard", 3);
+        Run("scene load", "wait 8");
+        string show = Program.Show();
+        foreach (string shown in new[] { "TopCrypto: \"<sprite=0>500\"", "TopGold: \"<sprite=1>120\"",
+            "NamePlayer: \"Alice\"", "InputName: input \"Alice\"", "MenuEnergy: \"3\"" })
+            Assert.Contains(shown, show);
+        // The shop's own panel (closed) holds them too.
+        Assert.Equal("<sprite=0>500 <sprite=1>120", Shop.instance.cryptoText[1].text + " " + Shop.instance.goldText[1].text);
+    }
+
+    [Fact]
+    public void AMusicVolumeOfZeroIsKeptOnTheNextStart()
+    {
+        Run("set SoundSlider -3", "set MusicSlider 0", "quit");
+        Program.Start("Scene_0");
+        Assert.Equal(0f, Mixer("setMusic"));
+        Assert.Equal(-3f, Mixer("setVolume"));
+    }
+
+    [Fact]
     public void NameInputRefusesCharactersAndSendsOnlyThreeOrMore()
     {
         Text text = GameObject.Find("InputName").GetComponent<InputField>().textComponent;
@@ -79,13 +105,11 @@ public class MenuTests : GameTest
     public void ShopIsKeptLabelledAndSwitchesPanels()
     {
         Shop shop = Shop.instance;
+        EncriptValue.SetInt("Crypto", 250);
+        EncriptValue.SetInt("Gold", 7);
         Run("scene Scene_1");
         Assert.Same(shop, Assert.Single(UnityEngine.Object.FindObjectsOfType<Shop>()));
 
-        EncriptValue.SetInt("Crypto", 250);
-        EncriptValue.SetInt("Gold", 7);
-        Shop.GetCrypto();
-        Shop.GetGold();
         Run("click Shop ShopButtons 1");
         string show = Program.Show();
         Assert.Contains("TabGoldLabel: \"<sprite=1>" + LocalizationManager.GetWord("Shop_2") + "\"", show);
