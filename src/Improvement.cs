@@ -19,9 +19,22 @@ public static class Improvement
 		set { ImprovementPlayer.dataFeatures = value; }
 	}
 
-	/// <summary>Keeps an upgrade table here and in ImprovementPlayer.itemData.</summary>
+	/// <summary>
+	/// Keeps an upgrade table here and in ImprovementPlayer.itemData. A stat kept in the player's save
+	/// (nameSave) that the save does not hold yet gets the table's start, PercentItemYes as [start, 100 - start].
+	/// </summary>
 	public static void AddDictionary (string key, JsonData json)
 	{
+		foreach (string name in json.Keys) {
+			string nameSave = json[name]["nameSave"].ToString ();
+			float start = float.Parse (json[name]["start"].ToString (), CultureInfo.InvariantCulture);
+			if (nameSave == "Not" || PlayerSave.GetString (nameSave) != string.Empty)
+				continue;
+			if (nameSave == "PercentItemYes")
+				PlayerSave.SetArrayFloat (nameSave, new List<float> { start, 100f - start }, false);
+			else
+				PlayerSave.SetFloat (nameSave, start, false);
+		}
 		jdList[key] = json;
 		if (ImprovementPlayer.itemData == null) {
 			ImprovementPlayer.itemData = new JsonData ();

@@ -171,7 +171,7 @@ public class LevelTests : GameTest
     public void DoorHackRateComesFromTheSavedUpgradeLevel()
     {
         foreach (string key in Improvement.keyData)
-            Improvement.AddDictionary(key, JsonMapper.ToObject(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data/common/Json", key + ".json"))));
+            if (key != "bm_data") Improvement.AddDictionary(key, JsonMapper.ToObject(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data/common/Json", key + ".json"))));
         PlayerSave.SetInt("TimeHackingLevel", 1);
         Play();
         // The console's hack time 10 at rate 4.5 (level 1): 2.24 s.

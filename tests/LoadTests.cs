@@ -52,7 +52,7 @@ public class LoadTests : GameTest
 
         // The next start, with unchanged versions, reads the cached tables.
         Returning();
-        ZPlayerPrefs.SetString("json_Hero", "{\"Cached\": {}}");
+        ZPlayerPrefs.SetString("json_Hero", "{\"Cached\": {\"nameSave\": \"Not\", \"start\": 0}}");
         ZPlayerPrefs.Save();
         LoadGame.loadJson = false;
         Program.Start();

@@ -41,14 +41,14 @@ public class UpgradeTests : GameTest
         Transform row = panel.GetChild(0);
         Assert.Equal(Word("Features_28"), row.Find("Name").GetComponent<Text>().text);
         Assert.Equal("2 " + Word("Lvl"), row.Find("Level").GetComponent<Text>().text);
-        Assert.Equal(0.8f, row.Find("Fill").GetComponent<Image>().fillAmount, 4); // 30 + 5 + 5 of 50
+        Assert.Equal(40f / 85f, row.Find("Fill").GetComponent<Image>().fillAmount, 4); // 30 + 5 + 5 of 30 + 11 * 5
         // A shrinking stat (fire delay 1 of start 1) fills the other way.
         Assert.Equal(0f, panel.GetChild(3).Find("Fill").GetComponent<Image>().fillAmount, 4);
 
         // The next group replaces the rows; the laser's stability reads its level's own step.
         Run("click Improvement SetPanel 6");
         Assert.Equal(2, panel.childCount);
-        Assert.Equal(0.2f, panel.GetChild(0).Find("Fill").GetComponent<Image>().fillAmount, 4);
+        Assert.Equal(1f / 12f, panel.GetChild(0).Find("Fill").GetComponent<Image>().fillAmount, 4);
         Assert.Equal(0f, panel.GetChild(1).Find("Fill").GetComponent<Image>().fillAmount, 4);
     }
 
@@ -60,7 +60,7 @@ public class UpgradeTests : GameTest
         Run("click Improvement SetFeatures 28");
         Assert.Equal(Word("Features_28"), Text("TextNameFeatures"));
         Assert.Equal("1 " + Word("Lvl"), Text("TextLevel"));
-        Assert.Equal("35/50", Text("TextCurrent"));
+        Assert.Equal("35/85", Text("TextCurrent"));
         Assert.Equal("+5", Text("TextNext"));
         Assert.Equal("200", Text("TextPrice"));
         Assert.Equal("2", Text("TextCard"));
@@ -73,7 +73,7 @@ public class UpgradeTests : GameTest
         Run("click Improvement SetFeatures 6", "click Improvement Finish");
         Assert.Equal(Word("Features_28"), Text("TextNameFeatures"));
         Assert.Equal(1, PlayerSave.GetInt("DroneLifeLevel"));
-        Assert.Equal(1, PlayerSave.GetInt("DroneLife"));
+        Assert.Equal(4, PlayerSave.GetInt("DroneLife")); // start 3 and the step
     }
 
     [Fact]
@@ -117,8 +117,6 @@ public class UpgradeTests : GameTest
     public void FinishRebuildsEnergyGuardSplitsPercentAndLowersShrinkingStats()
     {
         EncriptValue.SetInt("Crypto", 1000);
-        PlayerSave.SetArrayFloat("PercentItemYes", new List<float> { 50f, 50f });
-        PlayerSave.SetFloat("PlayerDeltaSound", 1f);
         Run("click Improvement SetFeatures 38", "click Improvement Finish", "click Improvement SetFeatures 16", "click Improvement Finish",
             "click Improvement SetFeatures 5", "click Improvement Finish");
         Assert.Equal(4, PlayerSave.GetInt("EnergyGuard")); // start 3 and the step of level 0
@@ -126,6 +124,32 @@ public class UpgradeTests : GameTest
         Assert.Equal(new List<float> { 55f, 45f }, PlayerSave.GetArrayFloat("PercentItemYes"));
         Assert.Equal(0.9f, PlayerSave.GetFloat("PlayerDeltaSound"), 4);
         Assert.Equal(700, EncriptValue.GetInt("Crypto"));
+    }
+
+    [Fact]
+    public void AFreshPlayerSeesEveryGroupAndBuysUpToTheLastLevel()
+    {
+        ImprovementPlayer improvement = GameObject.Find("Improvement").GetComponent<ImprovementPlayer>();
+        for (int group = 0; group <= 12; group++)
+            improvement.SetPanel(group);
+        improvement.SetFeatures(16);
+        Assert.Equal("0.5/84", Text("TextCurrent")); // the seeded chance, 50 (as 0.5) of 50 + every step
+
+        EncriptValue.SetInt("Crypto", 300000);
+        for (int level = 0; level < 10; level++)
+            foreach (int feature in new[] { 2, 28 })
+            {
+                PlayerSave.SetInt("Card_" + feature + "_" + level, 1);
+                improvement.SetFeatures(feature);
+                improvement.Finish();
+                Run("wait 1.5");
+                Assert.Equal(level + 1 + " " + Word("Lvl"), Text("TextLevel"));
+            }
+        Assert.Equal(4f + 0.2f + 0.2f + 8 * 0.3f, PlayerSave.GetFloat("FastMoveSpeed"), 4);
+        Assert.Equal(75f, GameObject.Find("Turret").GetComponent<Turret>().speedRotation); // live objects take levels up to 9
+        Assert.Equal(300000 - 2 * 102300, EncriptValue.GetInt("Crypto"));
+        Assert.NotNull(GameObject.Find("ImgMax"));
+        Assert.False(GameObject.Find("ButtonImprovement").GetComponent<Button>().interactable);
     }
 
     [Fact]
