@@ -92,6 +92,8 @@ public class Gatcha : MonoBehaviour, IRewardedVideoAdListener
         {
             FinishVideo();
         }
+        else
+            ServerTimer.Get(PlayerSave.GetString("PlayerID", false), ServerTimer.Type.SlotAds, true);
     }
 
     public void Open()

@@ -13,6 +13,12 @@ public static class PlayerSave
 	internal static Dictionary<string, string> values = new Dictionary<string, string> ();
 	static bool loaded;
 
+	static PlayerSave ()
+	{
+		// The values that setters held without writing are written when the game quits.
+		Application.quitting += PlayerSaveFile.SaveFile;
+	}
+
 	public static int GetInt (string key, bool load = true)
 	{
 		return int.Parse (Get (key, load, "0"), CultureInfo.InvariantCulture);

@@ -1,3 +1,4 @@
+using System.IO;
 using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
@@ -79,23 +80,52 @@ public class SlotsTests : GameTest
         Assert.NotEqual(Vector2.zero, Shop.instance.cryptoShopPanel.offsetMax);
     }
 
-    [Fact]
-    public void WatchedVideoGivesTwoChipsAndRunsTheWaitTimer()
+    static int KeptWait()
     {
-        ImprovementPlayer.dataFeatures = JsonMapper.ToObject("{\"TimeWaitAds\": 3}");
+        WWWForm form = new WWWForm();
+        form.AddField("idPlayer", "1001");
+        form.AddField("Type", "SlotAds");
+        return (int)JsonMapper.ToObject(new WWW(ServerData.hosts[0] + "/Replica/Timer/get.php", form).text)["time"];
+    }
+
+    [Fact]
+    public void WatchedVideoGivesTwoChipsKeptOnQuittingAndRunsTheWaitToItsEnd()
+    {
+        // No wait kept: the button shows when the slot machine starts.
+        Assert.NotNull(GameObject.Find("SlotVideo"));
+        ImprovementPlayer.dataFeatures = JsonMapper.ToObject("{\"TimeWaitAds\": 300}");
         PlayerSave.SetString("PlayerID", "1001");
         Run("click Slots WacthVideo", "wait 0.4");
         Assert.Equal("2", Chips());
         Assert.Null(GameObject.Find("SlotVideo"));
         Text timer = GameObject.Find("SlotTimer").GetComponent<Text>();
         Assert.True(timer.enabled);
-        Assert.Equal("00:00:03", timer.text);
+        Assert.Equal("00:05:00", timer.text);
+        Assert.InRange(KeptWait(), 299, 300);
+        Assert.DoesNotContain("ChipSlot", File.ReadAllText(PlayerSaveFile.path));
+        Run("wait 298.5");
+        Assert.Equal("00:00:02", timer.text);
+        Run("wait 1.6");
+        Assert.NotNull(GameObject.Find("SlotVideo"));
+        Assert.False(timer.enabled);
+        Run("quit");
+        Assert.Contains("\"ChipSlot\":\"2\"", File.ReadAllText(PlayerSaveFile.path));
+    }
+
+    [Fact]
+    public void AWaitKeptOnTheServerIsTakenUpWhenTheSlotMachineStarts()
+    {
+        // A wait left from an earlier run: 100 of the 300 seconds.
+        ImprovementPlayer.dataFeatures = JsonMapper.ToObject("{\"TimeWaitAds\": 300}");
+        PlayerSave.SetString("PlayerID", "1001");
         WWWForm form = new WWWForm();
         form.AddField("idPlayer", "1001");
         form.AddField("Type", "SlotAds");
-        Assert.InRange((int)JsonMapper.ToObject(new WWW(ServerData.hosts[0] + "/Replica/Timer/get.php", form).text)["time"], 1, 3);
-        Run("wait 3");
-        Assert.NotNull(GameObject.Find("SlotVideo"));
-        Assert.False(timer.enabled);
+        form.AddField("Seconds", "100");
+        new WWW(ServerData.hosts[0] + "/Replica/Timer/set.php", form);
+        Run("scene Scene_1", "wait 0.1");
+        Assert.Null(GameObject.Find("SlotVideo"));
+        Assert.Contains(GameObject.Find("SlotTimer").GetComponent<Text>().text, new[] { "00:01:40", "00:01:39" });
+        Assert.InRange(KeptWait(), 99, 100);
     }
 }

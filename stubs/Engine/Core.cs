@@ -59,8 +59,10 @@ namespace UnityEngine
         }
 
         public static void OpenURL(string url) { Console.WriteLine("OpenURL: " + url); }
+        public static event Action quitting;
         public static void Quit()
         {
+            quitting?.Invoke();
             PlayerPrefs.Save();
             isQuitting = true;
             Console.WriteLine("Application quit");
