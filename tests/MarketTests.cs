@@ -1,31 +1,31 @@
-using System.Collections.Generic;
-using LitJson;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 10: the black market's level panel.</summary>
+/// <summary>Issues 10 and 17: the black market's level panels.</summary>
 public class MarketTests : GameTest
 {
+    static string Text(Transform t, string name) { return t.Find(name).GetComponent<TMPro.TMP_Text>().text; }
+
     [Fact]
-    public void SetLabelsTheLevelCreatesEnabledItemsFadesInAndTakesTheContentSize()
+    public void OpenMakesAFadingPanelPerUnlockLevelWithItsEnabledItems()
     {
-        Program.Start("Scene_0");
-        List<BMItem> items = JsonMapper.ToObject<List<MainItemsBM>>(new WWW(ServerData.hosts[0] + "/common/Json/bm_data.json").text)[0].items;
-        items[1].enable = false;
-        GameObject level = GameObject.Find("BMPanelLevel");
-        level.GetComponent<BMPanelLevel>().Set(items, 2);
-        Assert.Equal("3 " + LocalizationManager.GetWord("Level"), GameObject.Find("BMLevel").GetComponent<TMPro.TMP_Text>().text);
-        Transform grid = GameObject.Find("BMGrid").transform;
-        Assert.Equal(1, grid.childCount);
-        Assert.Equal(LocalizationManager.GetWord(items[0].nameLang), grid.GetChild(0).Find("Name").GetComponent<TMPro.TMP_Text>().text);
-        Assert.Equal(items[0].priceCrypto.ToString(), grid.GetChild(0).Find("Price").GetComponent<TMPro.TMP_Text>().text);
-        CanvasGroup group = level.GetComponent<CanvasGroup>();
-        Assert.Equal(0f, group.alpha);
-        Assert.Equal(Vector2.zero, ((RectTransform)level.transform).sizeDelta);
-        Run("wait 0.02");
-        Assert.Equal(new Vector2(640f, 420f), ((RectTransform)level.transform).sizeDelta);
-        Assert.InRange(group.alpha, 0.01f, 0.1f);
+        Program.Start();
+        Run("wait 5", "scene Scene_0 Menu", "click BlackMarket Open", "click BlackMarket Open");
+        // bm_data: Item0 and Item2 unlock at level 0, Item1 at 1, the disabled Item3 at 2.
+        Transform levels = GameObject.Find("BMLevels").transform;
+        Assert.Equal(new[] { "1", "2", "3" }, Enumerable.Range(0, levels.childCount).Select(i => Text(levels.GetChild(i), "BMLevel").Split(' ')[0]));
+        Transform[] grids = Enumerable.Range(0, 3).Select(i => levels.GetChild(i).Find("BMContent/BMGrid")).ToArray();
+        Assert.Equal(new[] { 2, 1, 0 }, grids.Select(g => g.childCount));
+        BMItem item0 = BlackMarcket.mainItemStart[0].items[0];
+        Assert.Equal(LocalizationManager.GetWord(item0.nameLang), Text(grids[0].GetChild(0), "Name"));
+        Assert.Equal(item0.priceCrypto.ToString(), Text(grids[0].GetChild(0), "Price"));
+        Assert.False(grids[0].GetChild(0).GetComponent<Button>().interactable);
+
+        CanvasGroup group = levels.GetChild(0).GetComponent<CanvasGroup>();
+        Assert.InRange(group.alpha, 0f, 0.03f);
+        Assert.Equal(new Vector2(640f, 420f), ((RectTransform)levels.GetChild(0)).sizeDelta);
         Run("wait 1");
         Assert.True(group.alpha >= 1f);
         Run("wait 0.5");
