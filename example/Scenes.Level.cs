@@ -57,8 +57,8 @@ public static partial class Scenes
             GameObject c = At(Obj("CamEnemy_" + i), 10f * i, 20f);
             Add<CameraEnemy>(c, "fieldView", Obj("FieldView", c.transform));
         }
-        // Guards 0 and 1 see each other (5 apart), guard 2 is far off.
-        float[] guards = { -20f, -15f, -50f };
+        // Guards 0 and 1 see each other (4 apart), guard 2 is far off.
+        float[] guards = { -20f, -16f, -50f };
         for (int i = 0; i < guards.Length; i++)
         {
             GameObject e = At(Obj("Enemy_" + i), guards[i], 10f);
