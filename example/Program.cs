@@ -154,8 +154,9 @@ public static class Program
         else throw new ArgumentException(go.name + " takes no value");
     }
 
-    /// <summary>One object as an inspector shows it: its position (a UI object's anchored one), each component's fields of plain types (and
-    /// of the plain classes they hold), "(off)" when disabled, then its children.</summary>
+    /// <summary>One object as an inspector shows it: its position (a UI object's anchored one), each
+    /// component's fields of plain types (and of the plain classes they hold), "(off)" when disabled, then
+    /// its children.</summary>
     static string Inspect(GameObject go, string indent = "")
     {
         StringBuilder sb = new StringBuilder();

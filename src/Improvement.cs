@@ -27,9 +27,9 @@ public static class Improvement
 	{
 		foreach (string name in json.Keys) {
 			string nameSave = json[name]["nameSave"].ToString ();
-			float start = float.Parse (json[name]["start"].ToString (), CultureInfo.InvariantCulture);
 			if (nameSave == "Not" || PlayerSave.GetString (nameSave) != string.Empty)
 				continue;
+			float start = float.Parse (json[name]["start"].ToString (), CultureInfo.InvariantCulture);
 			if (nameSave == "PercentItemYes")
 				PlayerSave.SetArrayFloat (nameSave, new List<float> { start, 100f - start }, false);
 			else

@@ -88,12 +88,7 @@ public class UIMenu : MonoBehaviour
         NetworkAsync.Chats.Chat.instance._Start();
 
         // The player's name is kept on the server (sign-up and the settings send it).
-        WWWForm form = new WWWForm();
-        form.AddField("idPlayer", PlayerSave.GetString("PlayerID"));
-        WWW www = new WWW(ServerData.hosts[ServerData.valueHost] + "/Replica/ProfilePlayer/getProfile.php", form);
-        yield return www;
-        if (www.error == null)
-            Settings.instance.SetName(LitJson.JsonMapper.ToObject(www.text)["name"].ToString());
+        yield return NetworkAsync.Profile.ProfilePlayerUI.instance.GetProfile(PlayerSave.GetString("PlayerID"), Settings.instance.SetName);
     }
 
     public void SetCrypto()

@@ -23,10 +23,11 @@ namespace NetworkAsync.Profile
         {
             namePlayer.text = string.Empty;
             panelProfile.SetActive(true);
-            StartCoroutine(GetProfile(id));
+            StartCoroutine(GetProfile(id, name => namePlayer.text = name));
         }
 
-        IEnumerator GetProfile(string id)
+        /// <summary>Reads a player's profile from the server and hands its name to setName.</summary>
+        public IEnumerator GetProfile(string id, System.Action<string> setName)
         {
             WWWForm form = new WWWForm();
             form.AddField("idPlayer", id);
@@ -37,7 +38,7 @@ namespace NetworkAsync.Profile
                 Debug.Log("There was an error getting the profile: " + www.error);
                 yield break;
             }
-            namePlayer.text = JsonMapper.ToObject(www.text)["name"].ToString();
+            setName(JsonMapper.ToObject(www.text)["name"].ToString());
         }
     }
 }
