@@ -28,7 +28,7 @@ namespace NetworkAsync.Chat
         }
 
         /// <summary>
-        /// The UI is set to success even when the request fails; the error only reaches the log.
+        /// The success panel shows only when the request succeeds; an error only reaches the log.
         /// </summary>
         IEnumerator _SetMessage(string uniqId, string _message)
         {
@@ -44,7 +44,7 @@ namespace NetworkAsync.Chat
             Debug.Log(hs_post.error != null ? "There was an error send message chat: " + hs_post.error : "Loaded! " + hs_post.text);
 
             // These two UI changes need the chat UI instance to exist when the request ends.
-            UIChat.instance.panelOk.SetActive(true);
+            UIChat.instance.panelOk.SetActive(hs_post.error == null);
             UIChat.instance.imgComplaintLoad.SetActive(false);
         }
     }

@@ -54,8 +54,8 @@ namespace NetworkAsync.Chats
         {
             WWWForm form = new WWWForm();
             form.AddField("idPlayer", uniqId);
-            // A leading "*" flags a system message. The text saved to LastMessage below has no
-            // prefix.
+            // A leading "*" flags a system message. LastMessage below is saved with it, as the
+            // server keeps it.
             form.AddField("Message", (_system ? "*" : string.Empty) + _message);
             form.AddField("TableName", _tableName);
 
@@ -64,12 +64,13 @@ namespace NetworkAsync.Chats
             Debug.Log(hs_post.error != null ? "There was an error send message chat: " + hs_post.error : "Loaded! " + hs_post.text);
             // Saved whether or not the post succeeded. Get compares it with the newest fetched
             // message to decide on the marker.
-            PlayerSave.SetString("LastMessage", _message);
+            PlayerSave.SetString("LastMessage", (_system ? "*" : string.Empty) + _message);
         }
 
+        private Coroutine getChat;
         public static void GetChat(string tableName, object lenght)
         {
-            instance.StartCoroutine(instance.Get(tableName, lenght));
+            instance.getChat = instance.StartCoroutine(instance.Get(tableName, lenght));
         }
         private IEnumerator Get(string tableName, object lenght)
         {
@@ -142,13 +143,13 @@ namespace NetworkAsync.Chats
             if (update) yield return new WaitForSeconds(timeUpdate); else yield break;
             if (UIChat.instance.panelChat.activeSelf && update)
             {
-                StartCoroutine(Get(tableName, lenght));
+                getChat = StartCoroutine(Get(tableName, lenght));
             }
         }
         public void Stop()
         {
             update = false;
-            StopCoroutine(Get(string.Empty, string.Empty));
+            StopCoroutine(getChat);
         }
         private string TimeMessage(string _time)
         {

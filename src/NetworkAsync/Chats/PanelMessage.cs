@@ -49,7 +49,7 @@ public class PanelMessage : MonoBehaviour {
     private string Important(string _text) {
         for (int a = 0; a < _text.Length; a++) {
             if (_text[a] == '*') {
-                _text = _text.Remove(a, 1);
+                _text = _text.Remove(a--, 1);
                 message.color = systemMessgaeColor;
             }
         }
@@ -67,7 +67,7 @@ public class PanelMessage : MonoBehaviour {
 
         float _score1 = float.Parse(jd["score_1"].ToString(), System.Globalization.CultureInfo.InvariantCulture);
         float _score2 = float.Parse(jd["score_2"].ToString(), System.Globalization.CultureInfo.InvariantCulture);
-        imgScore.fillAmount = _score1 / (_score1 + _score2);
+        imgScore.fillAmount = _score1 + _score2 > 0 ? _score1 / (_score1 + _score2) : 0.5f;
 
         message.text = LocalizationManager.GetWord(jd["win"].ToString() == "true" ? "WinBatlleAlliance" : "LoseBatlleAlliance");
 

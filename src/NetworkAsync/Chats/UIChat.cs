@@ -135,9 +135,9 @@ public class UIChat : MonoBehaviour {
     }
 
     void OnEnable() {
-        _input.onValidateInput += ValidateInput;
+        _input.onValidateInput = ValidateInput;
 
-        inputAdmin.onValidateInput += ValidateInput;
+        inputAdmin.onValidateInput = ValidateInput;
     }
 
     public char ValidateInput(string text, int charIndex, char addedChar) {
