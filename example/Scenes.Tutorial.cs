@@ -67,6 +67,8 @@ public static partial class Scenes
         EngineLoop.RegisterPrefab("Tutorial/CanvasTutorial", () =>
         {
             GameObject canvas = UI("CanvasTutorial");
+            // A screen-space canvas sits at the screen's centre.
+            canvas.transform.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
             GameObject panel = UI("HintPanel", canvas.transform);
             GameObject arrowUI = UI("ArrowUI", panel.transform, false);
             arrowUI.AddComponent<Image>();

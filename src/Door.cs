@@ -123,7 +123,7 @@ public class Door : MonoBehaviour
             {
                 // Resets an unfinished countdown only when the one leaving was the only one
                 // holding it: the player with no drone, or a drone without the player.
-                if (this.drone == null && player)
+                if (other.gameObject.CompareTag("PlayerEvent") && this.drone == null && player)
                 {
                     OpenDoor(false);
 
@@ -134,7 +134,7 @@ public class Door : MonoBehaviour
                         CanvasFallow.instance.DestroyHacking(this.transform);
                     }
                 }
-                if (this.drone != null && !player)
+                if (other.gameObject.CompareTag("DroneEvent") && this.drone != null && !player)
                 {
                     OpenDoor(false);
 

@@ -219,7 +219,7 @@ public class EnterName : MonoBehaviour
 
     void OnEnable()
     {
-        inputName.onValidateInput += delegate (string text, int charIndex, char addedChar) { return ValidateInput(text, charIndex, addedChar); };
+        inputName.onValidateInput = delegate (string text, int charIndex, char addedChar) { return ValidateInput(text, charIndex, addedChar); };
     }
 
     public void OpoenURL(string url)

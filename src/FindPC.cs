@@ -26,9 +26,9 @@ public class FindPC : MonoBehaviour
     public void SetData(Transform _target, int typeGameObj, int value)
     {
         target = _target;
-        // A value of 1 uses the crypto sprite prefix and anything above 1 uses the info prefix.
-        // Zero or less shows "...".
-        _text.text = value > 0 ? ((value == 1 ? UI.textSprite.crypto : UI.textSprite.infoEncript) + value.ToString()) : "...";
+        // A typeGameObj of 1 uses the crypto sprite prefix and any other type the info prefix.
+        // A value of zero or less shows "...".
+        _text.text = value > 0 ? ((typeGameObj == 1 ? UI.textSprite.crypto : UI.textSprite.infoEncript) + value.ToString()) : "...";
     }
 
     void Update()

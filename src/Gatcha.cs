@@ -470,6 +470,7 @@ public class Gatcha : MonoBehaviour, IRewardedVideoAdListener
         // A completed video gives 2 chips.
         PlayerSave.SetInt("ChipSlot", PlayerSave.GetInt("ChipSlot", false) + 2, false);
         UpdateChip();
+        PlayerSave.Save();
         // Cleared here so the reward is never credited twice.
         videoFinish = false;
     }

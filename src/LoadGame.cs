@@ -358,6 +358,11 @@ public class LoadGame : MonoBehaviour
 			Debug.Log ("start load json data");
 			WWW jsonVersion = new WWW (ServerData.hosts[ServerData.valueHost] + "/common/Json/version.txt");
 			yield return jsonVersion;
+			if (jsonVersion.error != null) {
+				UnityEngine.Debug.Log ("There was an error getting the json versions: " + jsonVersion.error);
+				StartCoroutine (Start ());
+				yield break;
+			}
 			JsonData jdVersion = JsonMapper.ToObject (jsonVersion.text);
 			for (int i = 0; i < Improvement.keyData.Length; i++) {
 				Progress (0.2f + (i / 60f), LocalizationManager.GetWord ("LoadProgress_3") + Improvement.keyData[i]);
@@ -671,7 +676,7 @@ public class LoadGame : MonoBehaviour
 
 			if (attemptLoad < 5) {
 				yield return new WaitForSeconds (2);
-				StartCoroutine (LoadSave (ProfileBase.idEnemy, attack));
+				StartCoroutine (LoadSave (_id, attack));
 			} else {
 				butLog.SetActive (true);
 				imgLoadLog.SetActive (false);
@@ -680,6 +685,7 @@ public class LoadGame : MonoBehaviour
 			}
 			attemptLoad++;
 
+			hs_blob.Dispose ();
 			yield break;
 		} else {
 			ProfileBase.cloudData = hs_blob.bytes;
@@ -687,7 +693,7 @@ public class LoadGame : MonoBehaviour
 				if (ProfileBase.cloudData.Length == 0) {
 					if (attemptLoad < 5) {
 						yield return new WaitForSeconds (2);
-						StartCoroutine (LoadSave (ProfileBase.idEnemy, attack));
+						StartCoroutine (LoadSave (_id, attack));
 					} else {
 						butLog.SetActive (true);
 						imgLoadLog.SetActive (false);
@@ -695,6 +701,7 @@ public class LoadGame : MonoBehaviour
 						OpenPanel (LocalizationManager.GetWord ("ErrorLoadScene"), 4);
 					}
 					attemptLoad++;
+					hs_blob.Dispose ();
 					yield break;
 				}
 			}
@@ -730,7 +737,11 @@ public class LoadGame : MonoBehaviour
 
 	public void UpdateGame ()
 	{
+#if UNITY_IOS
+		string url = updateIos;
+#else
 		string url = updateAndroid;
+#endif
 		Application.OpenURL (url);
 	}
 
@@ -850,7 +861,7 @@ public class LoadGame : MonoBehaviour
 
 	public void SentCode ()
 	{
-		GetComponent<ReferralEnterCode> ().SendCode (inputCode.textComponent.text);
+		GetComponent<ReferralEnterCode> ().SendCode (inputCode.text);
 	}
 
 	public void ReturnCode (float timer)

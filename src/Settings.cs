@@ -186,9 +186,8 @@ public class Settings : MonoBehaviour
 
     void OnEnable()
     {
-        // A new anonymous delegate is added on every enable and never removed, so repeated enables
-        // stack handlers.
-        inputName.onValidateInput += delegate (string text, int charIndex, char addedChar) { return ValidateInput(text, charIndex, addedChar); };
+        // Each enable sets the handler again, replacing the one set before.
+        inputName.onValidateInput = delegate (string text, int charIndex, char addedChar) { return ValidateInput(text, charIndex, addedChar); };
     }
 
     /// <summary>

@@ -101,9 +101,9 @@ public class TutObj : MonoBehaviour
 
     void SetPos(float y)
     {
-        // Uses world x but local anchored y; only y is meant to change.
+        // Only the anchored y changes.
         if(_rect != null)
-        _rect.anchoredPosition = new Vector2(_rect.position.x, y);
+        _rect.anchoredPosition = new Vector2(_rect.anchoredPosition.x, y);
     }
 
     public void CloseArrow()
@@ -177,16 +177,15 @@ public class Tutorial : MonoBehaviour
 
     public void Create(string _text, float _time, bool _open, float posY)
     {
-        // The posY parameter is not passed on; the delayed panel gets the default -175.
-        StartCoroutine(CreateTime(_text, _time, _open));
+        StartCoroutine(CreateTime(_text, _time, _open, posY));
     }
 
-    IEnumerator CreateTime(string _text, float _t, bool _open)
+    IEnumerator CreateTime(string _text, float _t, bool _open, float posY)
     {
         yield return new WaitForSeconds(_t);
 
         // The same delay then serves as the display time before the panel is destroyed.
-        Open(_text, _t, _open);
+        Open(_text, _t, _open, posY);
     }
 
     public static void Open(string _text, float timeClose, string nameClose, float posY = -175)

@@ -83,6 +83,8 @@ public class LevelTests : GameTest
     public void FirstAlarmAlertsGuardsBroadcastsReachNearGuardsCamerasTurnOff()
     {
         Play();
+        // In the level's first frame the cameras are in the game's list, not yet in the level's.
+        GameControllInLevel.CameraEnemyOff(false, true);
         Run("wait 0.1");
         GameControllInLevel level = GameControllInLevel.instance;
         Transform player = GameObject.Find("Player").transform;
@@ -101,7 +103,6 @@ public class LevelTests : GameTest
         level.BroadcastCoordinates(GameObject.Find("Server_0").transform, g[1].transform);
         Assert.Equal(server, g[0].ai.coordinates);
 
-        GameControllInLevel.CameraEnemyOff(false, true);
         Assert.All(UnityEngine.Object.FindObjectsOfType<CameraEnemy>(), c => Assert.False(c.controllConsole || c.transform.Find("FieldView").gameObject.activeSelf));
     }
 
@@ -129,7 +130,8 @@ public class LevelTests : GameTest
     public void PlayerHacksADoorAtTheHackRateAndScoresOnce()
     {
         Play();
-        Run("move Player 10 0 0", "wait 0.6");
+        // A guard passing through the door does not reset the player's countdown.
+        Run("move Player 10 0 0", "move Enemy_2 10 0 0", "move Enemy_2 -50 0 10", "wait 0.57");
         Assert.Contains("HackingImg(Clone): fill 0.50", Program.Show());
         Assert.Same(Get<Door>("Door"), PlayerController.instance._doorHacking);
         Run("wait 0.7");
@@ -208,15 +210,15 @@ public class LevelTests : GameTest
         arrow.SetTarget(GameObject.Find("Enemy_2").transform, FallowImg.TypeImg.Enemy);
         Assert.Same(CanvasFallow.instance._imageScan[0], Get<Image>("MarkerEnemy").sprite);
         FindPC pc = Get<FindPC>("FindPC");
-        pc.SetData(GameObject.Find("Server_1").transform, 0, 1);
-        Assert.Contains("FindPCText: \"<sprite=0>1\"", Program.Show());
+        pc.SetData(GameObject.Find("Server_1").transform, 1, 7);
+        Assert.Contains("FindPCText: \"<sprite=0>7\"", Program.Show());
         // 1920 px over the camera's 2 * 5 * 16/9 units; arrows stay 15 px inside the screen, buttons do not.
         Run("move Enemy_2 100 3 10", "move Server_0 100 0 -10");
         Near("MarkerEnemy", 945f, 324f);
         Near("MarkerServer", 10800f, 40f);
         Near("FindPC", 540f, 30f);
-        pc.SetData(pc.target, 0, 7);
-        Assert.Contains("FindPCText: \"<sprite=3>7\"", Program.Show());
+        pc.SetData(pc.target, 0, 1);
+        Assert.Contains("FindPCText: \"<sprite=3>1\"", Program.Show());
         pc.SetData(pc.target, 0, 0);
         Assert.Contains("FindPCText: \"...\"", Program.Show());
         Get<DroneController>("Drone")._type = DroneController.Type.loot;

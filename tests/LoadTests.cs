@@ -75,6 +75,21 @@ public class LoadTests : GameTest
         Assert.NotEmpty(ServerData.secretKey);
         Assert.Equal("{\"rooms\":[]}", Encoding.UTF8.GetString(ProfileBase.cloudData));
         Assert.Equal("Scene_2", Scene());
+
+        // The own base is asked again for the same id: while it has no data, then after a network error.
+        ProfileBase.idEnemy = "2000";
+        ProfileBase.cloudData = null;
+        Post("/Replica/Saves/setBaseNew.php", "idPlayer", "2000", "Data", "{\"enemy\":1}");
+        Post("/Replica/Saves/setBaseNew.php", "idPlayer", "1000", "Data", "");
+        PlayerSave.SetInt("new_map_save", 1);
+        Program.Start();
+        for (int i = 0; i < 100 && ProfileBase.cloudData == null; i++) Run("wait 0.1");
+        ServerData.hosts = new[] { "localhost:1" };
+        Run("wait 2.1");
+        ServerData.hosts = new[] { "localhost:" + server.Port };
+        Post("/Replica/Saves/setBaseNew.php", "idPlayer", "1000", "Data", "{\"rooms\":[1]}");
+        Run("wait 2.1");
+        Assert.Equal("{\"rooms\":[1]}", Encoding.UTF8.GetString(ProfileBase.cloudData));
     }
 
     [Fact]
@@ -120,7 +135,12 @@ public class LoadTests : GameTest
         Assert.Contains(Panel("NotConnection"), Program.Show());
         Assert.True(Active("ButtonRestart"));
         ServerData.hosts = new[] { "localhost:" + server.Port };
-        Run("click LoadGame RestartInternet", "wait 5");
+        // The versions file fails once: the start is tried again.
+        string versions = Path.Combine(AppContext.BaseDirectory, "data/common/Json/version.txt");
+        File.Move(versions, versions + ".off");
+        try { Run("click LoadGame RestartInternet", "wait 2"); }
+        finally { File.Move(versions + ".off", versions); }
+        Run("wait 5");
         Assert.True(Active("PanelStory"));
     }
 

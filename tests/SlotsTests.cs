@@ -102,14 +102,16 @@ public class SlotsTests : GameTest
         Assert.True(timer.enabled);
         Assert.Equal("00:05:00", timer.text);
         Assert.InRange(KeptWait(), 299, 300);
-        Assert.DoesNotContain("ChipSlot", File.ReadAllText(PlayerSaveFile.path));
+        Assert.Contains("\"ChipSlot\":\"2\"", File.ReadAllText(PlayerSaveFile.path));
         Run("wait 298.5");
         Assert.Equal("00:00:02", timer.text);
         Run("wait 1.6");
         Assert.NotNull(GameObject.Find("SlotVideo"));
         Assert.False(timer.enabled);
+        // A value held but not yet saved is written when the game quits.
+        PlayerSave.SetInt("ChipSlot", 4, false);
         Run("quit");
-        Assert.Contains("\"ChipSlot\":\"2\"", File.ReadAllText(PlayerSaveFile.path));
+        Assert.Contains("\"ChipSlot\":\"4\"", File.ReadAllText(PlayerSaveFile.path));
     }
 
     [Fact]

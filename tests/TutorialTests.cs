@@ -20,6 +20,7 @@ public class TutorialTests : GameTest
     public void HintsOpenInEachFormAndClose()
     {
         Assert.Contains(Hint(W("Tutorial_text_0")), Program.Show());
+        Assert.Equal(new Vector2(0f, -175f), GameObject.Find("HintPanel").GetComponent<RectTransform>().anchoredPosition);
         Run("wait 5.1");
         Assert.Contains(Hint(W("Tutorial_text_1")), Program.Show());
         Assert.Equal(1, Hints());

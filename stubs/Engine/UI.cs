@@ -160,7 +160,8 @@ namespace TMPro
             set
             {
                 m_Text = value ?? string.Empty;
-                if (textComponent != null) textComponent.text = m_Text;
+                // The engine's text component shows the text with a zero-width space at its end.
+                if (textComponent != null) textComponent.text = m_Text + "\u200B";
                 onValueChanged.Invoke(m_Text);
             }
         }
