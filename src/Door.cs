@@ -45,7 +45,7 @@ public class Door : MonoBehaviour
         _anim = GetComponent<Animator>();
         // A room of -1 leaves the door usable. Any other room marks it closed, and a closed door
         // ignores every trigger.
-        close = room == -1 ? false : true;
+        close = room != -1;
         sound = GetComponent<AudioSource>();
         if (!ControlGame.instance.editor)
             hacking = Improvement.GetValue("Player", "Hack", PlayerSave.GetInt("TimeHackingLevel"), "step");

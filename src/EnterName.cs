@@ -124,7 +124,7 @@ public class EnterName : MonoBehaviour
     {
         // The OK button is enabled only at 3 or more characters, the same minimum the settings
         // screen uses.
-        buttonOk.interactable = inputName.text.Length >= 3 ? true : false;
+        buttonOk.interactable = inputName.text.Length >= 3;
 
         ChangedName();
     }

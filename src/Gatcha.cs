@@ -386,7 +386,7 @@ public class Gatcha : MonoBehaviour, IRewardedVideoAdListener
             current = 0;
         }
 
-        return result == 1 ? true : false;
+        return result == 1;
     }
 
     /// <summary>

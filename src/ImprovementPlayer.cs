@@ -43,7 +43,7 @@ public class ImprovementPlayer : MonoBehaviour
     public static float GetData(string nameData, string subname, int lvl)
     {
         bool isFloat = itemData[nameData][subname]["type"].ToString() == "float";
-        bool right = itemData[nameData][subname]["right"].ToString() == "true" ? true : false;
+        bool right = itemData[nameData][subname]["right"].ToString() == "true";
         float start = isFloat ? float.Parse(itemData[nameData][subname]["start"].ToString()) : (float)int.Parse(itemData[nameData][subname]["start"].ToString());
         float step = float.Parse(itemData[nameData][subname]["lvl"][lvl]["step"].ToString());
         float sum = 0.0f;
@@ -230,7 +230,7 @@ public class ImprovementPlayer : MonoBehaviour
                 int featureIndex = int.Parse(item["index"].ToString());
                 feature.name = LocalizationManager.GetWord("Features_" + featureIndex);
                 feature.level = PlayerSave.GetInt(IntToName(featureIndex), false) + " " + LocalizationManager.GetWord("Lvl");
-                bool right = item["right"].ToString() == "true" ? true : false;
+                bool right = item["right"].ToString() == "true";
                 feature.right = right;
                 bool isFloat = item["type"].ToString() == "float";
                 float total = 0f;
@@ -296,7 +296,7 @@ public class ImprovementPlayer : MonoBehaviour
         float max = 0f;
         float start = isFloat ? float.Parse(item["start"].ToString()) : int.Parse(item["start"].ToString());
         string nameSave = item["nameSave"].ToString();
-        bool right = item["right"].ToString() == "true" ? true : false;
+        bool right = item["right"].ToString() == "true";
         // A "right" stat counts down from start, so max becomes start minus every step.
         if (right)
             max = start;
@@ -467,7 +467,7 @@ public class ImprovementPlayer : MonoBehaviour
         JsonData item = itemData[group][subtype];
         bool isFloat = item["type"].ToString() == "float";
         string nameSave = item["nameSave"].ToString();
-        bool right = item["right"].ToString() == "true" ? true : false;
+        bool right = item["right"].ToString() == "true";
         price = int.Parse(item["lvl"][level]["price"].ToString());
         // Nothing is saved or charged when the shop opened.
         if (Shop(price))

@@ -161,7 +161,7 @@ public class LoadGame : MonoBehaviour
 		imgLoad.SetActive (!load);
 		panelBetwenLevel.SetActive (!load);
 
-		timeLoad = load ? 1 : 1;
+		timeLoad = 1;
 
 		CheckInternet.Connect (true);
 
@@ -295,7 +295,7 @@ public class LoadGame : MonoBehaviour
 		gameObject.GetComponent<SmothCanvas> ().SetInstance ();
 
 		if (firstStart) {
-			if (PlayerSave.GetInt ("LocationGPS", false) == 0 && Input.location.isEnabledByUser == true)// Проверяем, включены ли службы геолокации на устройстве с помощью статического свойства LocationService.isEnabledByUser
+			if (PlayerSave.GetInt ("LocationGPS", false) == 0 && Input.location.isEnabledByUser)// Проверяем, включены ли службы геолокации на устройстве с помощью статического свойства LocationService.isEnabledByUser
 			{
 				Input.location.Start ();
 				int maximumWait = 8;
@@ -590,11 +590,7 @@ public class LoadGame : MonoBehaviour
 		instance.Progress (0.9f, LocalizationManager.GetWord ("LoadProgress_6"));
 		while (timerCode > 0f && panelEnterCode.activeSelf)
 			yield return null;
-		if (load == true) {
-			Load (true);
-		} else {
-			Load (false);
-		}
+		Load (load);
 	}
 
 	public static bool load = true;

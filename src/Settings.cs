@@ -67,9 +67,9 @@ public class Settings : MonoBehaviour
 
         // The push keys store 0 for enabled, so the toggles invert them; the frame-rate key stores
         // 1 for on.
-        _fps.isOn = PlayerSave.GetInt("30FPS") == 1 ? true : false;
-        notification.isOn = PlayerSave.GetInt("ResolutionPush") == 0 ? true : false;
-        notInfo.isOn = PlayerSave.GetInt("ResolutionPushInfo") == 0 ? true : false;
+        _fps.isOn = PlayerSave.GetInt("30FPS") == 1;
+        notification.isOn = PlayerSave.GetInt("ResolutionPush") == 0;
+        notInfo.isOn = PlayerSave.GetInt("ResolutionPushInfo") == 0;
     }
 
     void LangFile()

@@ -137,7 +137,7 @@ namespace NetworkAsync.Chats
         }
         private IEnumerator _Up(string tableName, object lenght)
         {
-            UIChat.instance.imgLoad.SetActive(message.Count == 0 ? true : false);
+            UIChat.instance.imgLoad.SetActive(message.Count == 0);
 
             // When update is false this returns at once, so no further fetch is queued.
             if (update) yield return new WaitForSeconds(timeUpdate); else yield break;
