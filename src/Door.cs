@@ -96,7 +96,7 @@ public class Door : MonoBehaviour
             {
                 // The DroneEvent collider sits two levels below the object holding
                 // DroneController.
-                DroneController drone = other.transform.parent.transform.parent.GetComponent<DroneController>();
+                DroneController drone = other.transform.parent.parent.GetComponent<DroneController>();
                 // Only hack drones start the countdown. Other drone types are still recorded as
                 // present.
                 if (drone._type == DroneController.Type.hack)

@@ -28,7 +28,7 @@ public class DrawCircle : MonoBehaviour
         // apart.
         float angle = 20f;
 
-        for (int i = 0; i < (segments); i++)
+        for (int i = 0; i < segments; i++)
         {
             x = Mathf.Sin(Mathf.Deg2Rad * angle) * xradius;
             y = Mathf.Cos(Mathf.Deg2Rad * angle) * yradius;

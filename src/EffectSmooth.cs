@@ -52,11 +52,6 @@ public class EffectSmooth : MonoBehaviour
             a += (b * t);
         }
 
-        if (a == b)
-        {
-            return a;
-        }
-
         return a;
     }
 }

@@ -60,7 +60,6 @@ public class EnterName : MonoBehaviour
         // An empty PlayerID means this device has no server id yet.
         if (PlayerSave.GetString("PlayerID") == string.Empty)
         {
-            WWWForm form1 = new WWWForm();
             WWW getCountry = new WWW(ServerData.typeHost + ServerData.hosts[ServerData.valueHost] + "/Server/geoip/index.php?");
 
             yield return getCountry;
@@ -79,7 +78,6 @@ public class EnterName : MonoBehaviour
 
             string URL = "/Server/ProfilePlayer/Registration/getId.php?";
 
-            WWWForm form = new WWWForm();
             WWW hs_post = new WWW(ServerData.typeHost + ServerData.hosts[ServerData.valueHost] + URL);
             yield return hs_post;
 
@@ -144,9 +142,7 @@ public class EnterName : MonoBehaviour
 
     IEnumerator DataSend()
     {
-        string device = string.Empty;
-
-        device = "Android";
+        string device = "Android";
 
         // Picks one of scenes 0 to 3; Random.Range with ints excludes the upper bound.
         int scene = Random.Range(0, 4);

@@ -114,7 +114,7 @@ public class FallowImg : MonoBehaviour
                     cam = FallowCamera.instance.gameObject.GetComponent<Camera>();
 
             }
-            Vector2 _position = (Vector2)cam.WorldToViewportPoint(target.transform.position);
+            Vector2 _position = cam.WorldToViewportPoint(target.position);
             // Maps viewport 0..1 to an anchored position centred on the canvas. With a canvas 1920
             // wide, viewport x 0.75 gives 480.
             Vector2 _anchoredPos = new Vector2(

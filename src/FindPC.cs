@@ -40,7 +40,7 @@ public class FindPC : MonoBehaviour
     {
         if (target != null)
         {
-            Vector2 _position = (Vector2)cam.WorldToViewportPoint(target.transform.position);
+            Vector2 _position = cam.WorldToViewportPoint(target.position);
             Vector2 _anchoredPos = new Vector2(
             ((_position.x * canvasRect.sizeDelta.x) - canvasRect.sizeDelta.x * 0.5f),
             ((_position.y * canvasRect.sizeDelta.y) - canvasRect.sizeDelta.y * 0.5f));

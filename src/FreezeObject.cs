@@ -80,7 +80,7 @@ public class FreezeObject : MonoBehaviour
                 {
                     // Animator speed drops by speed per second and stops at 0. For the player, the
                     // joystick's top speed follows it.
-                    _animator.speed -= Time.deltaTime * (speed);
+                    _animator.speed -= Time.deltaTime * speed;
                     if (_animator.speed < 0)
                         _animator.speed = 0;
 

@@ -196,7 +196,7 @@ public class Gatcha : MonoBehaviour, IRewardedVideoAdListener
                 float[] dis = new float[effects[i].panels.Length];
                 for(int a = 0; a < dis.Length; a ++)
                 {
-                    dis[a] = center.transform.position.y - effects[i].panels[a].position.y;
+                    dis[a] = center.position.y - effects[i].panels[a].position.y;
                     // A panel that scrolls more than 860 world units below the center is moved up
                     // by two panel heights, so the strips loop endlessly.
                     if(dis[a] > 860f)

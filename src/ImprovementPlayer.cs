@@ -44,7 +44,7 @@ public class ImprovementPlayer : MonoBehaviour
     {
         bool isFloat = itemData[nameData][subname]["type"].ToString() == "float";
         bool right = itemData[nameData][subname]["right"].ToString() == "true";
-        float start = isFloat ? float.Parse(itemData[nameData][subname]["start"].ToString()) : (float)int.Parse(itemData[nameData][subname]["start"].ToString());
+        float start = isFloat ? float.Parse(itemData[nameData][subname]["start"].ToString()) : int.Parse(itemData[nameData][subname]["start"].ToString());
         float step = float.Parse(itemData[nameData][subname]["lvl"][lvl]["step"].ToString());
         float sum = 0.0f;
 
@@ -342,10 +342,9 @@ public class ImprovementPlayer : MonoBehaviour
         // are absent. In that case only the description is skipped.
         if (!InScene(value))
             return;
-        float next = 0f;
         // Also indexes lvl[level], and the price below does the same, so the table needs one entry
         // past the last level bought.
-        next = float.Parse(item["lvl"][level]["step"].ToString());
+        float next = float.Parse(item["lvl"][level]["step"].ToString());
         if (item["index"].ToString() == "35")
         {
             // For feature 35 the next value is measured against the previous step plus start.
@@ -404,11 +403,6 @@ public class ImprovementPlayer : MonoBehaviour
         if (value == 41 || value == 42)
         {
             if (ControlGame.instance.velcro.Count == 0)
-                inScene = false;
-        }
-        if (value == 34 || value == 35)
-        {
-            if (ControlGame.instance.laser.Count == 0)
                 inScene = false;
         }
         if (value == 17 || value == 18 || value == 19)

@@ -545,10 +545,9 @@ public class LoadGame : MonoBehaviour
 			yield break;
 		}
 		try {
-			JsonData jd = new JsonData ();
-			jd = JsonMapper.ToObject (get_id.text);
+			JsonData jd = JsonMapper.ToObject (get_id.text);
 			if (!UnityEngine.Application.isEditor)
-				UnityEngine.MonoBehaviour.print ("id player: " + PlayerSave.GetString ("PlayerID", false) + " ---- idEnemy: " + ProfileBase.idEnemy + " -----;");
+				print ("id player: " + PlayerSave.GetString ("PlayerID", false) + " ---- idEnemy: " + ProfileBase.idEnemy + " -----;");
 			ServerData.secretKey = jd["secret_key"].ToString ();
 			if (PlayerSave.GetString ("CountryCode", false) != (jd["Country"].ToString ())) {
 				PlayerSave.SetString ("CountryCode", jd["Country"].ToString ());
@@ -668,7 +667,7 @@ public class LoadGame : MonoBehaviour
 		yield return hs_blob;
 		if (hs_blob.error != null) {
 			UnityEngine.Debug.Log ("There was an error getting the blob base save: " + hs_blob.error);
-			UnityEngine.MonoBehaviour.print ("Error load scene: " + hs_blob.error);
+			print ("Error load scene: " + hs_blob.error);
 
 			if (attemptLoad < 5) {
 				yield return new WaitForSeconds (2);

@@ -105,7 +105,7 @@ public class UIChat : MonoBehaviour {
 
     public void OpenAdminMessage() {
         inputAdmin.text = string.Empty;
-        inputAdmin.transform.parent.transform.parent.gameObject.SetActive(true);
+        inputAdmin.transform.parent.parent.gameObject.SetActive(true);
     }
 
  
@@ -115,12 +115,12 @@ public class UIChat : MonoBehaviour {
         PlayerSave.SetString("LastMessage", inputAdmin.text);
         inputAdmin.text = string.Empty;
         ChatControl.instance.chagedChat = false;
-        inputAdmin.transform.parent.transform.parent.gameObject.GetComponent<AnimationMenu>().Close();
+        inputAdmin.transform.parent.parent.gameObject.GetComponent<AnimationMenu>().Close();
     }
 
     public void RemoveAdminMessage() {
         Chat.SetMessage("10", Alliance.Alliance.AllianceName, "null");
-        inputAdmin.transform.parent.transform.parent.gameObject.GetComponent<AnimationMenu>().Close();
+        inputAdmin.transform.parent.parent.gameObject.GetComponent<AnimationMenu>().Close();
 
     }
 
