@@ -24,10 +24,10 @@ public class BMPanelLevel : MonoBehaviour
         // Starts invisible; Update raises alpha by 1.2 per second, so the fade takes about 0.83 s.
         group.alpha = 0;
         alpha = true;
-        StartCoroutine(S());
+        StartCoroutine(_SetSize());
     }
 
-    IEnumerator S()
+    IEnumerator _SetSize()
     {
         yield return new WaitForEndOfFrame();
         // Waits a frame so the grid has laid out the created panels before copying the content

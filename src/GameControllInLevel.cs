@@ -92,7 +92,7 @@ public class GameControllInLevel : MonoBehaviour
         VideoCapture.instance._Start();
         // The split waits 2 seconds so that servers registering through AddServer after the list
         // was cleared are counted.
-        Invoke("_S", 2f);
+        Invoke("_SetLoot", 2f);
         ScoreLevel.instance._Start();
 
 
@@ -119,7 +119,7 @@ public class GameControllInLevel : MonoBehaviour
         targetForGun.Clear();
     }
 
-    void _S()
+    void _SetLoot()
     {
         // Tutorials get no loot. A mini game sets the totals but does not split them among
         // servers.

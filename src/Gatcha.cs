@@ -16,7 +16,7 @@ public class Gatcha : MonoBehaviour, IRewardedVideoAdListener
     [SerializeField]
     private Inventary inventary;
 
-    private List<GameObject> obj = new List<GameObject>();
+    private List<GameObject> symbols = new List<GameObject>();
 
     [SerializeField]
     private float[] chanceItem;
@@ -140,19 +140,19 @@ public class Gatcha : MonoBehaviour, IRewardedVideoAdListener
         StartEffect(false);
         yield return new WaitForSeconds(1.8f);
         bool rand = Rand();
-        // On a win all three reels show the same symbol x, picked by the chanceItem weights; on a
+        // On a win all three reels show the same symbol, picked by the chanceItem weights; on a
         // loss each reel gets a uniform random symbol, so a loss can still show three matching
         // symbols without paying.
-        int x = (int)Choose(chanceItem);
+        int symbol = (int)Choose(chanceItem);
         for(int i = 0; i < spawn.Length; i ++)
         {
             if(!rand)
             {
-                x = Random.Range(0,chanceItem.Length);
+                symbol = Random.Range(0,chanceItem.Length);
             }
             // The prefab name is the symbol index, so Resources/UI/Slots must hold one prefab per
             // chanceItem entry, and Finish must handle the same indices.
-            obj.Add(Instantiate(Resources.Load("UI/Slots/" + x), spawn[i]) as GameObject);
+            symbols.Add(Instantiate(Resources.Load("UI/Slots/" + symbol), spawn[i]) as GameObject);
             // Stops the blur strip of reel i as its symbol lands; the third reel also stops the
             // spin sound.
             SetMoveEffect(false,i);
@@ -163,7 +163,7 @@ public class Gatcha : MonoBehaviour, IRewardedVideoAdListener
 
         if (rand)
         {
-            Finish(x);
+            Finish(symbol);
         }
 
         // Read after Finish, since symbol 25 pays back a chip.
@@ -171,7 +171,7 @@ public class Gatcha : MonoBehaviour, IRewardedVideoAdListener
 
         if (rand)
         {
-            Analytics.CustomEvent("Gatcha: winner, " + x, new Dictionary<string, object>
+            Analytics.CustomEvent("Gatcha: winner, " + symbol, new Dictionary<string, object>
             {
             });
         }
@@ -330,11 +330,11 @@ public class Gatcha : MonoBehaviour, IRewardedVideoAdListener
 
     void DestroyArray()
     {
-        for(int i = 0; i < obj.Count; i ++)
+        for(int i = 0; i < symbols.Count; i ++)
         {
-            Destroy(obj[i]);
+            Destroy(symbols[i]);
         }
-        obj.Clear();
+        symbols.Clear();
     }
 
     void StartEffect(bool value)

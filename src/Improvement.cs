@@ -3,7 +3,7 @@ using System.Globalization;
 using LitJson;
 
 /// <summary>
-/// The upgrade tables loaded from the server, by group (keyData order), and the game's data table (jd2).
+/// The upgrade tables loaded from the server, by group (keyData order).
 /// </summary>
 public static class Improvement
 {
@@ -11,13 +11,6 @@ public static class Improvement
 		"Generator", "Energy", "ConsoleCamera", "Velcro", "bm_data" };
 
 	public static Dictionary<string, JsonData> jdList = new Dictionary<string, JsonData> ();
-
-	/// <summary>data.json: one table with ImprovementPlayer.dataFeatures.</summary>
-	public static JsonData jd2
-	{
-		get { return ImprovementPlayer.dataFeatures; }
-		set { ImprovementPlayer.dataFeatures = value; }
-	}
 
 	/// <summary>
 	/// Keeps an upgrade table here and in ImprovementPlayer.itemData. A stat kept in the player's save

@@ -116,9 +116,9 @@ public class LoadGame : MonoBehaviour
 #endif
 
 		if (!startKeyEncrupt) {
-			string[] g = new string[3] { "PLACEHOLDER_KEY_1", "PLACEHOLDER_KEY_2", "PLACEHOLDER_KEY_3" };
+			string[] keys = new string[3] { "PLACEHOLDER_KEY_1", "PLACEHOLDER_KEY_2", "PLACEHOLDER_KEY_3" };
 
-			EncriptValue.keyChange = g[UnityEngine.Random.Range (0, 3)];
+			EncriptValue.keyChange = keys[UnityEngine.Random.Range (0, keys.Length)];
 			startKeyEncrupt = true;
 		}
 
@@ -344,8 +344,8 @@ public class LoadGame : MonoBehaviour
 							worldTour.AddField ("NameTable", "Country");
 							worldTour.AddField ("Value", PlayerSave.GetString ("CountryCode", false));
 							worldTour.AddField ("idPlayer", PlayerSave.GetString ("PlayerID", false));
-							WWW w2 = new WWW (ServerData.hosts[ServerData.valueHost] + "/Replica/Value/setValue.php?", worldTour);
-							ValueToNull.Set (w2);
+							WWW setCountry = new WWW (ServerData.hosts[ServerData.valueHost] + "/Replica/Value/setValue.php?", worldTour);
+							ValueToNull.Set (setCountry);
 						}
 					} catch {
 						print ("Xml Node: Error");
@@ -401,7 +401,7 @@ public class LoadGame : MonoBehaviour
 			else if (UIMenu.instance != null)
 				UIMenu.instance.gameObject.GetComponent<Energy> ()._Start ();
 
-			if (Improvement.jd2 == null) {
+			if (ImprovementPlayer.dataFeatures == null) {
 
 				Progress (0.5f, LocalizationManager.GetWord ("LoadProgress_4"));
 
@@ -413,20 +413,20 @@ public class LoadGame : MonoBehaviour
 						StartCoroutine (Start ());
 						yield break;
 					}
-					Improvement.jd2 = JsonMapper.ToObject (json2.text);
+					ImprovementPlayer.dataFeatures = JsonMapper.ToObject (json2.text);
 					ZPlayerPrefs.SetString ("json_data", json2.text);
 					ZPlayerPrefs.SetInt ("version_data", int.Parse (jdVersion["data"].ToString (), System.Globalization.CultureInfo.InvariantCulture));
 					ZPlayerPrefs.Save ();
 				} else
-					Improvement.jd2 = JsonMapper.ToObject (ZPlayerPrefs.GetString ("json_data"));
-				if (Improvement.jd2 == null) {
-					UnityEngine.Debug.Log ("Improvement.jd2: NULL");
+					ImprovementPlayer.dataFeatures = JsonMapper.ToObject (ZPlayerPrefs.GetString ("json_data"));
+				if (ImprovementPlayer.dataFeatures == null) {
+					UnityEngine.Debug.Log ("ImprovementPlayer.dataFeatures: NULL");
 				}
 
 				if (LockedInfo.instance != null)
 					LockedInfo.instance._Start ();
-				Purhaser.instance.courceGoldToTime = int.Parse (Improvement.jd2["CourceGoldToTime"].ToString ());
-				TranscriptInfo.instance.courseTimeToInfo = float.Parse (Improvement.jd2["CourceTimeToInfo"].ToString (),
+				Purhaser.instance.courceGoldToTime = int.Parse (ImprovementPlayer.dataFeatures["CourceGoldToTime"].ToString ());
+				TranscriptInfo.instance.courseTimeToInfo = float.Parse (ImprovementPlayer.dataFeatures["CourceTimeToInfo"].ToString (),
 					System.Globalization.CultureInfo.InvariantCulture);
 			}
 
@@ -596,10 +596,10 @@ public class LoadGame : MonoBehaviour
 
 	public static bool firstStart = true;
 
-	private void Load (bool _x)
+	private void Load (bool _load)
 	{
 		Resources.UnloadUnusedAssets ();
-		if (_x)
+		if (_load)
 			LoadScene.nameLoad = "Scene_" + PlayerSave.GetInt ("SceneGamePlayer", true);
 
 		else {

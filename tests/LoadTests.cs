@@ -43,7 +43,7 @@ public class LoadTests : GameTest
         Assert.True(ImprovementPlayer.itemData["Player"].ContainsKey("Hack"));
         Assert.True(Active("PanelStory"));
         Assert.True(BlackMarcket.mainItemStart.Count > 0);
-        Assert.Equal(300, (int)Improvement.jd2["TimeWaitAds"]);
+        Assert.Equal(300, (int)ImprovementPlayer.dataFeatures["TimeWaitAds"]);
         Assert.Equal(1, ZPlayerPrefs.GetInt("version_Hero"));
         Run("wait 5");
         Assert.Equal("load", Scene());

@@ -17,7 +17,7 @@ public class UpgradeTests : GameTest
         foreach (string key in Improvement.keyData)
             if (key != "bm_data")
                 Improvement.AddDictionary(key, JsonMapper.ToObject(File.ReadAllText(Path.Combine(dir, key + ".json"))));
-        Improvement.jd2 = JsonMapper.ToObject(File.ReadAllText(Path.Combine(dir, "data.json")));
+        ImprovementPlayer.dataFeatures = JsonMapper.ToObject(File.ReadAllText(Path.Combine(dir, "data.json")));
         ControlGame._typeGame = ControlGame.TypeGame.Menu;
         Program.Start("Scene_0");
         PlayerSave.SetString("PlayerID", "1234");
