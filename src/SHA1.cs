@@ -40,11 +40,11 @@ public class SHA1 : MonoBehaviour
         symmetricKey.Mode = CipherMode.CBC;
         byte[] cipherTextBytes;
 
-        using (var Encryptor = symmetricKey.CreateEncryptor(keyBytes, initialVectorBytes))
+        using (var encryptor = symmetricKey.CreateEncryptor(keyBytes, initialVectorBytes))
         {
             using (var memoryStream = new MemoryStream())
             {
-                using (var cryptoStream = new CryptoStream(memoryStream, Encryptor, CryptoStreamMode.Write))
+                using (var cryptoStream = new CryptoStream(memoryStream, encryptor, CryptoStreamMode.Write))
                 {
                     cryptoStream.Write(plainTextBytes, 0, plainTextBytes.Length);
                     cryptoStream.FlushFinalBlock();
@@ -98,11 +98,11 @@ public class SHA1 : MonoBehaviour
 
         var plainTextBytes = new byte[cipherTextBytes.Length];
         var bytesRead = 0;
-        using (var Encryptor = symmetricKey.CreateDecryptor(keyBytes, initialVectorBytes))
+        using (var decryptor = symmetricKey.CreateDecryptor(keyBytes, initialVectorBytes))
         {
             using (var memoryStream = new MemoryStream(cipherTextBytes))
             {
-                using (var cryptoStream = new CryptoStream(memoryStream, Encryptor, CryptoStreamMode.Read))
+                using (var cryptoStream = new CryptoStream(memoryStream, decryptor, CryptoStreamMode.Read))
                 {
                     bytesRead = cryptoStream.ReadAtLeast(plainTextBytes, plainTextBytes.Length, false);
                     memoryStream.Close();
