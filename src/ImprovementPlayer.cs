@@ -262,7 +262,7 @@ public class ImprovementPlayer : MonoBehaviour
                             }
                             current = field + (!right ? start + sum : start - sum) - field;
                         }
-                        else if (item["index"].ToString() == "35")
+                        else
                         {
                             current = level == 0 ? 0f : float.Parse(item["lvl"][level - 1]["step"].ToString());
                         }
@@ -314,20 +314,19 @@ public class ImprovementPlayer : MonoBehaviour
             current = isFloat ? PlayerSave.GetFloat(nameSave, false) : PlayerSave.GetInt(nameSave, false);
             if (nameSave == "Not")
             {
-                int saved = PlayerSave.GetInt(IntToName(value), false);
                 // Reads the step at the saved level, so the table must have an entry for the
                 // current level.
-                float step = float.Parse(item["lvl"][saved]["step"].ToString());
+                float step = float.Parse(item["lvl"][level]["step"].ToString());
                 if (item["index"].ToString() != "35")
                 {
                     float sum = 0f;
-                    for (int lvl = 0; lvl < saved; lvl++)
+                    for (int lvl = 0; lvl < level; lvl++)
                     {
                         sum += float.Parse(item["lvl"][lvl]["step"].ToString());
                     }
                     current = step + (!right ? start + sum : start - sum) - step;
                 }
-                else if (item["index"].ToString() == "35")
+                else
                 {
                     current = level == 0 ? 0f : float.Parse(item["lvl"][level - 1]["step"].ToString());
                 }
@@ -455,14 +454,13 @@ public class ImprovementPlayer : MonoBehaviour
     private void Improvement(int value)
     {
         int level = PlayerSave.GetInt(IntToName(value), false);
-        int price = 0;
         int group = GetType(value, false);
         int subtype = ToSubtype(value);
         JsonData item = itemData[group][subtype];
         bool isFloat = item["type"].ToString() == "float";
         string nameSave = item["nameSave"].ToString();
         bool right = item["right"].ToString() == "true";
-        price = int.Parse(item["lvl"][level]["price"].ToString());
+        int price = int.Parse(item["lvl"][level]["price"].ToString());
         // Nothing is saved or charged when the shop opened.
         if (Shop(price))
             return;
@@ -872,7 +870,7 @@ public class ImprovementPlayer : MonoBehaviour
         int sign = -1;
         if (_value <= 16)
             sign = 0;
-        else if (_value > 16 && _value <= 24 || _value == 38)
+        else if (_value <= 24 || _value == 38)
             sign = 1;
         else if (_value >= 25 && _value <= 37 || (_value == 41 || _value == 42))
             sign = 2;
