@@ -34,36 +34,36 @@ public static class Program
     /// <summary>Runs one action line and gives what it prints; a line that can't be run gives one error line.</summary>
     public static string Command(string line)
     {
-        string[] w = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
-        if (w.Length == 0) return string.Empty;
+        string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0) return string.Empty;
         try
         {
-            switch (w[0])
+            switch (words[0])
             {
                 case "click":
-                    Click(w[1], w[2].Split(' ', StringSplitOptions.RemoveEmptyEntries));
+                    Click(words[1], words[2].Split(' ', StringSplitOptions.RemoveEmptyEntries));
                     EngineLoop.Frame();
                     return string.Empty;
                 case "set":
-                    if (GameObject.Find(w[1]) == null && w[1].Contains('.')) SetStatic(w[1], w[2]);
-                    else Set(Find(w[1]), w.Length > 2 ? w[2] : string.Empty);
+                    if (GameObject.Find(words[1]) == null && words[1].Contains('.')) SetStatic(words[1], words[2]);
+                    else Set(Find(words[1]), words.Length > 2 ? words[2] : string.Empty);
                     EngineLoop.Frame();
                     return string.Empty;
                 case "move":
-                    float[] p = w[2].Split(' ').Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
-                    Find(w[1]).transform.position = new Vector3(p[0], p[1], p[2]);
+                    float[] xyz = words[2].Split(' ').Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
+                    Find(words[1]).transform.position = new Vector3(xyz[0], xyz[1], xyz[2]);
                     EngineLoop.Frame();
                     return string.Empty;
                 case "wait":
-                    EngineLoop.Run(float.Parse(w[1], CultureInfo.InvariantCulture));
+                    EngineLoop.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
                     return string.Empty;
                 case "scene":
-                    if (w.Length > 2) ControlGame._typeGame = (ControlGame.TypeGame)Enum.Parse(typeof(ControlGame.TypeGame), w[2]);
-                    SceneManager.LoadSceneAsync(w[1]);
+                    if (words.Length > 2) ControlGame._typeGame = (ControlGame.TypeGame)Enum.Parse(typeof(ControlGame.TypeGame), words[2]);
+                    SceneManager.LoadSceneAsync(words[1]);
                     EngineLoop.Frame();
                     return string.Empty;
                 case "show":
-                    return w.Length > 1 ? Inspect(Find(w[1])) : Show();
+                    return words.Length > 1 ? Inspect(Find(words[1])) : Show();
                 case "quit":
                     Application.Quit();
                     return string.Empty;

@@ -20,7 +20,7 @@ public static partial class Scenes
         lang[1] = Tmp("PanelTitle", panel.transform);
         GameObject[] buttons = new GameObject[5];
         string[] names = { "ButtonClose", "ButtonRestart", "ButtonUpdate", "ButtonQuit" };
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < names.Length; i++)
         {
             buttons[i] = Btn(names[i], panel.transform, false).gameObject;
             lang[i + 2] = Tmp("Label", buttons[i].transform);

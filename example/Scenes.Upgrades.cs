@@ -14,7 +14,7 @@ public static partial class Scenes
         // One button a group (0..12) and one a feature (0..43), each with its badge.
         GameObject[] groups = new GameObject[13];
         for (int i = 0; i < groups.Length; i++) groups[i] = Badge("Group_" + i, screen.transform);
-        GameObject[] features = new GameObject[44];
+        GameObject[] features = new GameObject[DrawningCard.lenghtTypeCard];
         for (int i = 0; i < features.Length; i++) features[i] = Badge("Feature_" + i, screen.transform);
 
         GameObject desc = UI("Description", screen.transform);

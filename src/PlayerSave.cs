@@ -65,12 +65,12 @@ public static class PlayerSave
 		Set (key, string.Join (",", list), save);
 	}
 
-	static string Get (string key, bool load, string empty)
+	static string Get (string key, bool load, string fallback)
 	{
 		if (load && !loaded)
 			Load ();
 		string value;
-		return values.TryGetValue (key, out value) ? value : empty;
+		return values.TryGetValue (key, out value) ? value : fallback;
 	}
 
 	static void Set (string key, string value, bool save)

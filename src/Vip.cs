@@ -12,13 +12,13 @@ public class Vip : MonoBehaviour
 
     /// <summary>
     /// Adds amount hours to the saved VIP end (a UTC timestamp, "VipEnd"), counting from now when
-    /// the VIP has run out; value is passed on as PlayerSave's flag.
+    /// the VIP has run out; save is passed on as PlayerSave's flag.
     /// </summary>
-    public void SetVipAward(int amount, bool value)
+    public void SetVipAward(int amount, bool save)
     {
         long now = UtcToTime.Timestamp(DateTime.UtcNow);
         long end;
-        long.TryParse(PlayerSave.GetString("VipEnd", value), out end);
-        PlayerSave.SetString("VipEnd", (Math.Max(end, now) + amount * 3600L).ToString(), value);
+        long.TryParse(PlayerSave.GetString("VipEnd", save), out end);
+        PlayerSave.SetString("VipEnd", (Math.Max(end, now) + amount * 3600L).ToString(), save);
     }
 }

@@ -73,7 +73,7 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         static Dictionary<string, string> values;
-        static string File { get { return Path.Combine(Application.persistentDataPath, "playerprefs.txt"); } }
+        static string FilePath { get { return Path.Combine(Application.persistentDataPath, "playerprefs.txt"); } }
 
         static Dictionary<string, string> Values
         {
@@ -81,8 +81,8 @@ namespace UnityEngine
             {
                 if (values != null) return values;
                 values = new Dictionary<string, string>();
-                if (System.IO.File.Exists(File))
-                    foreach (string line in System.IO.File.ReadAllLines(File))
+                if (File.Exists(FilePath))
+                    foreach (string line in File.ReadAllLines(FilePath))
                     {
                         int tab = line.IndexOf('\t');
                         if (tab > 0) values[Uri.UnescapeDataString(line.Substring(0, tab))] = Uri.UnescapeDataString(line.Substring(tab + 1));
@@ -109,7 +109,7 @@ namespace UnityEngine
         public static void DeleteAll() { Values.Clear(); }
         public static void Save()
         {
-            System.IO.File.WriteAllLines(File, Values.Select(p => Uri.EscapeDataString(p.Key) + "\t" + Uri.EscapeDataString(p.Value)));
+            File.WriteAllLines(FilePath, Values.Select(p => Uri.EscapeDataString(p.Key) + "\t" + Uri.EscapeDataString(p.Value)));
         }
     }
 

@@ -312,10 +312,10 @@ namespace UnityEngine
                 if (owner == null || !owner.gameObject.activeInHierarchy) { done = true; return; }
                 IEnumerator top = stack.Peek();
                 if (!top.MoveNext()) { stack.Pop(); continue; }
-                object y = top.Current;
-                if (y is IEnumerator nested) { stack.Push(nested); continue; }
-                if (y is WaitForSeconds w) w.until = Time.time + w.seconds;
-                waiting = y;
+                object yielded = top.Current;
+                if (yielded is IEnumerator nested) { stack.Push(nested); continue; }
+                if (yielded is WaitForSeconds w) w.until = Time.time + w.seconds;
+                waiting = yielded;
                 return;
             }
             done = true;

@@ -106,10 +106,10 @@ public class GameServer
     void Handle(HttpListenerContext context)
     {
         string path = Uri.UnescapeDataString(context.Request.Url.AbsolutePath);
-        Dictionary<string, string> f = Fields(context.Request);
+        Dictionary<string, string> fields = Fields(context.Request);
         string text;
         lock (sync)
-            text = Answer(path, f);
+            text = Answer(path, fields);
         byte[] body = text != null ? Encoding.UTF8.GetBytes(text) : null;
         string file = Path.Combine(dataPath, path.TrimStart('/'));
         if (body == null && (path.StartsWith("/common/") || path.StartsWith("/AssetBundle/")) && File.Exists(file))
@@ -124,7 +124,7 @@ public class GameServer
     }
 
     // The answer for a handled path, or null for a static file or an unknown path.
-    string Answer(string path, Dictionary<string, string> f)
+    string Answer(string path, Dictionary<string, string> fields)
     {
         switch (path)
         {
@@ -133,7 +133,7 @@ public class GameServer
                 return Json("check", "true");
             case "/Replica/getStart.php":
                 {
-                    string id = f["id"];
+                    string id = fields["id"];
                     return Json("secret_key", Guid.NewGuid().ToString("N"),
                         "Country", Value(id, "Country", Value(id, "CountryCode", DefaultCountry)),
                         "Ban", Value(id, "Ban", "false"), "TimeBan", Value(id, "TimeBan", ""),
@@ -143,63 +143,63 @@ public class GameServer
                         "CurrentAttack", Value(id, "CurrentAttack", "false"));
                 }
             case "/Replica/Saves/setDataRestoreSave.php":
-                restoreSaves[f["idPlatform"]] = new string[] { f["Save"], f["Time"] };
+                restoreSaves[fields["idPlatform"]] = new string[] { fields["Save"], fields["Time"] };
                 return Json("check", "true");
             case "/Replica/Saves/getDataRestoreSave.php":
                 {
                     string[] save;
-                    return restoreSaves.TryGetValue(f["idPlatform"], out save) ? Json("check", save[0], "time", save[1]) : Json("check", "false", "time", "");
+                    return restoreSaves.TryGetValue(fields["idPlatform"], out save) ? Json("check", save[0], "time", save[1]) : Json("check", "false", "time", "");
                 }
             case "/Replica/Saves/setBaseNew.php":
-                baseSaves[f["idPlayer"]] = f["Data"];
+                baseSaves[fields["idPlayer"]] = fields["Data"];
                 return Json("check", "true");
             case "/Replica/Saves/getBaseNew.php":
                 {
                     string data;
-                    return baseSaves.TryGetValue(f["idPlayer"], out data) ? data : "";
+                    return baseSaves.TryGetValue(fields["idPlayer"], out data) ? data : "";
                 }
             case "/Replica/Value/setValue.php":
-                if (f["idPlayer"] == "server")
-                    settings[f["NameTable"]] = f["Value"];
+                if (fields["idPlayer"] == "server")
+                    settings[fields["NameTable"]] = fields["Value"];
                 else
-                    Player(f["idPlayer"])[f["NameTable"]] = f["Value"];
+                    Player(fields["idPlayer"])[fields["NameTable"]] = fields["Value"];
                 return Json("check", "true");
             case "/Replica/ProfilePlayer/setMail.php":
-                mails.Add(f);
+                mails.Add(fields);
                 return Json("check", "true");
             case "/Replica/ProfilePlayer/RequestCode/addReferral.php":
                 {
-                    string code = f["referralCode"];
+                    string code = fields["referralCode"];
                     string award = codes.ContainsKey(code) ? codes[code].ToString() : players.ContainsKey(code) ? settings["ReferralAward"] : null;
                     if (award == null)
                         return Json("check", "false");
-                    if (!usedCodes.Add(f["idPlayer"] + "|" + code))
+                    if (!usedCodes.Add(fields["idPlayer"] + "|" + code))
                         return Json("check", "added");
                     return Json("check", "true", "award", int.Parse(award));
                 }
             case "/Replica/Timer/set.php":
-                timers[f["idPlayer"] + "|" + f["Type"]] = DateTime.UtcNow.AddSeconds(double.Parse(f["Seconds"], CultureInfo.InvariantCulture));
-                return Json("time", SecondsLeft(f["idPlayer"] + "|" + f["Type"]));
+                timers[fields["idPlayer"] + "|" + fields["Type"]] = DateTime.UtcNow.AddSeconds(double.Parse(fields["Seconds"], CultureInfo.InvariantCulture));
+                return Json("time", SecondsLeft(fields["idPlayer"] + "|" + fields["Type"]));
             case "/Replica/Timer/get.php":
-                return Json("time", SecondsLeft(f["idPlayer"] + "|" + f["Type"]));
+                return Json("time", SecondsLeft(fields["idPlayer"] + "|" + fields["Type"]));
             case "/Server/geoip/index.php":
                 return DefaultCountry;
             case "/Server/ProfilePlayer/Registration/getId.php":
                 return Json("check", (nextId++).ToString());
             case "/Server/ProfilePlayer/Registration/setCreatePlayer.php":
                 {
-                    Dictionary<string, string> player = Player(f["idPlayer"]);
-                    foreach (KeyValuePair<string, string> field in f)
+                    Dictionary<string, string> player = Player(fields["idPlayer"]);
+                    foreach (KeyValuePair<string, string> field in fields)
                         player[field.Key] = field.Value;
                     return Json("check", "true");
                 }
             case "/Replica/ProfilePlayer/getProfile.php":
-                return Json("id", f["idPlayer"], "name", Value(f["idPlayer"], "Name", f["idPlayer"]));
+                return Json("id", fields["idPlayer"], "name", Value(fields["idPlayer"], "Name", fields["idPlayer"]));
             case "/Replica/Chat/setMessage.php":
                 {
-                    string id = f["idPlayer"], table = f["TableName"];
+                    string id = fields["idPlayer"], table = fields["TableName"];
                     if (id == "11")
-                        adminMessages[table] = f["Message"];
+                        adminMessages[table] = fields["Message"];
                     else if (id == "10")
                         adminMessages.Remove(table);
                     else
@@ -208,16 +208,16 @@ public class GameServer
                             chats[table] = new List<Dictionary<string, object>>();
                         chats[table].Add(new Dictionary<string, object>
                         {
-                            ["id_player"] = id, ["name"] = Value(id, "Name", id), ["message"] = f["Message"], ["time"] = Now()
+                            ["id_player"] = id, ["name"] = Value(id, "Name", id), ["message"] = fields["Message"], ["time"] = Now()
                         });
                     }
                     return Json("check", "true");
                 }
             case "/Replica/Chat/get.php":
                 {
-                    string table = f["TableName"];
+                    string table = fields["TableName"];
                     List<Dictionary<string, object>> newest = chats.ContainsKey(table) ? Enumerable.Reverse(chats[table]).ToList() : new List<Dictionary<string, object>>();
-                    int current = int.Parse(f["Current"]), max = int.Parse(f["Max"]);
+                    int current = int.Parse(fields["Current"]), max = int.Parse(fields["Max"]);
                     int from = Math.Max(0, current - max);
                     Dictionary<string, object> answer = new Dictionary<string, object>
                     {
@@ -229,13 +229,13 @@ public class GameServer
                     return JsonSerializer.Serialize(answer);
                 }
             case "/Server/Chat/setComplaint.php":
-                complaints.Add(f);
+                complaints.Add(fields);
                 return Json("check", "true");
             case "/AssetBundle/checkDownload_v2.php":
                 {
                     string folder = Path.Combine(dataPath, "AssetBundle", "Android");
                     Dictionary<string, int> versions = new Dictionary<string, int>();
-                    foreach (string name in f["names"].Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
+                    foreach (string name in fields["names"].Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
                         versions[name] = File.Exists(Path.Combine(folder, name)) ? 1 : 0;
                     return JsonSerializer.Serialize(versions);
                 }
