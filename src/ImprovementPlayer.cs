@@ -437,12 +437,12 @@ public class ImprovementPlayer : MonoBehaviour
     /// Returns true and opens the crypto shop when the balance is below the price; the caller then
     /// aborts the purchase.
     /// </summary>
-    private bool Shop(int _crypto)
+    private bool CheckShop(int _crypto)
     {
         bool openShop = false;
         if (EncriptValue.GetInt("Crypto") < _crypto)
         {
-            global::Shop.OpenShop(global::Shop.ShopPanel.Crypto);
+            Shop.OpenShop(Shop.ShopPanel.Crypto);
             openShop = true;
         }
         return openShop;
@@ -462,7 +462,7 @@ public class ImprovementPlayer : MonoBehaviour
         bool right = item["right"].ToString() == "true";
         int price = int.Parse(item["lvl"][level]["price"].ToString());
         // Nothing is saved or charged when the shop opened.
-        if (Shop(price))
+        if (CheckShop(price))
             return;
 
         if (nameSave != "PercentItemYes")
@@ -529,7 +529,7 @@ public class ImprovementPlayer : MonoBehaviour
         PlayerSave.SetInt("Card_" + value + "_" + level, PlayerSave.GetInt("Card_" + value + "_" + level, false) - 1, false);
         // Crypto is charged only after the shop check passed.
         EncriptValue.MinusInt("Crypto", price);
-        global::Shop.GetCrypto();
+        Shop.GetCrypto();
         UIMenu.instance.SetCrypto();
         Analytics.CustomEvent("Improvement type: " + value, new Dictionary<string, object>());
 
